@@ -437,7 +437,7 @@ namespace UniExpComponents
             if (ActionParams.ContainsKey("LeftMargin"))
             { qf.LeftMargin = Convert.ToInt32(ActionParams["LeftMargin"]); }
             if (ActionParams.ContainsKey("RightMargin"))
-            { qf.LayoutWidth = Convert.ToInt32(ActionParams["RightMargin"]); }
+            { qf.RightMargin = Convert.ToInt32(ActionParams["RightMargin"]); }
             if (ActionParams.ContainsKey("LineSpacing"))
             { qf.LineSpacing = Convert.ToInt32(ActionParams["LineSpacing"]); }
 

@@ -93,7 +93,7 @@ namespace UniExpCommon
 
             try
             {
-                Receiver = new UdpClient(new IPEndPoint(LocalIP, LocalPort));
+                Receiver = Listen(new IPEndPoint(LocalIP, LocalPort));
             }
             catch (SocketException e)
             {
@@ -106,6 +106,26 @@ namespace UniExpCommon
             ReceiveThread = new Thread(() => ReceiveLoop(ThisReceiver));
             ReceiveThread.IsBackground = true;
             ReceiveThread.Start();
+        }
+
+        /// <summary>
+        /// Binds a UDP socket that no other socket may share, so a second listener on the same
+        /// port fails instead of taking the messages over.
+        /// </summary>
+        public static UdpClient Listen(IPEndPoint LocalEndPoint)
+        {
+            UdpClient Listener = new UdpClient(AddressFamily.InterNetwork);
+            Listener.ExclusiveAddressUse = true;
+            try
+            {
+                Listener.Client.Bind(LocalEndPoint);
+            }
+            catch (SocketException)
+            {
+                Listener.Close();
+                throw;
+            }
+            return Listener;
         }
 
         private void ReceiveLoop(UdpClient ThisReceiver)

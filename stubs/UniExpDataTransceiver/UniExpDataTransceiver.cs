@@ -31,7 +31,7 @@ namespace UniExpDataTransceiver
             UdpClient Server;
             try
             {
-                Server = new UdpClient(Config.ServerEndPoint);
+                Server = UniExpNetwork.Listen(Config.ServerEndPoint);
             }
             catch (SocketException e)
             {

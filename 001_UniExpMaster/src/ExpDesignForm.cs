@@ -253,7 +253,7 @@ namespace UniExpMaster
             // count. Within-subjects factors leave it unchanged. For example, between-subjects
             // factors with 2 and 3 levels give 6, so the list offers 6, 12, ..., 360.
             int minSubNum = 1;
-            for (int i = 0; i < Experiment.Settings.Count; i++)
+            for (int i = 0; i < Experiment.IVSettings.Count; i++)
             {
                 if (Experiment.IVSettings[i].IfBetweenSubjects && Experiment.IVSettings[i].IV_Levels.Length > 1)
                 {
@@ -448,8 +448,8 @@ namespace UniExpMaster
         private bool IsTreeNodeAction(TreeNode node)
         {
             if ((node.Name.Contains("Action_") && node.Name.IndexOf("Action_") == 0) ||
-                (node.Name.Contains("BeforeActions_") && node.Name.IndexOf("BeforeActions_") == 0) ||
-                (node.Name.Contains("AfterActions_") && node.Name.IndexOf("AfterActions_") == 0))
+                (node.Name.Contains("BeforeAction_") && node.Name.IndexOf("BeforeAction_") == 0) ||
+                (node.Name.Contains("AfterAction_") && node.Name.IndexOf("AfterAction_") == 0))
             {
                 return true;
             }

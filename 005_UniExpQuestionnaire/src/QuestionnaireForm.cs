@@ -27,8 +27,8 @@ namespace UniExpQuestionnaire
         public string Answer = "";
 
         private UniExpQuestionnaire Questionnaire;
-        // One entry per question, in display order, with the controls that hold its answer.
-        private List<KeyValuePair<UniExpQuestion, List<Control>>> AnswerControls = new List<KeyValuePair<UniExpQuestion, List<Control>>>();
+        // The controls that hold each question's answer.
+        private Dictionary<UniExpQuestion, List<Control>> AnswerControls = new Dictionary<UniExpQuestion, List<Control>>();
 
         public QuestionnaireForm(UniExpQuestionnaire Questionnaire)
         {
@@ -102,7 +102,7 @@ namespace UniExpQuestionnaire
                         Top = tb.Bottom;
                         break;
                 }
-                AnswerControls.Add(new KeyValuePair<UniExpQuestion, List<Control>>(q, Answers));
+                AnswerControls[q] = Answers;
                 Top += 2 * LineSpacing;
             }
 
@@ -148,14 +148,15 @@ namespace UniExpQuestionnaire
                 + GetValue(GlobalVariables, "ConditionID") + "\t" + GetValue(GlobalVariables, "TrialID") + "\t"
                 + GetValue(ActionParams, "ActionID");
             double Score = 0;
-            foreach (KeyValuePair<UniExpQuestion, List<Control>> Item in AnswerControls)
+            // Answers follow the file's order, as the log header's VariableNames do.
+            foreach (UniExpQuestion q in Questionnaire.Questions)
             {
-                UniExpQuestion q = Item.Key;
+                List<Control> Answers = AnswerControls[q];
                 string QuestionAnswer;
-                if (Item.Value.Count == 1 && Item.Value[0] is TextBox)
-                    QuestionAnswer = Item.Value[0].Text.Trim();
+                if (Answers.Count == 1 && Answers[0] is TextBox)
+                    QuestionAnswer = Answers[0].Text.Trim();
                 else
-                    QuestionAnswer = string.Join(",", Item.Value.Where(c => (c is CheckBox && ((CheckBox)c).Checked) || (c is RadioButton && ((RadioButton)c).Checked)).Select(c => c.Text));
+                    QuestionAnswer = string.Join(",", Answers.Where(c => (c is CheckBox && ((CheckBox)c).Checked) || (c is RadioButton && ((RadioButton)c).Checked)).Select(c => c.Text));
 
                 if (!string.IsNullOrEmpty(q.VariableName))
                     Answer += q.VariableName + ":" + QuestionAnswer + ";";

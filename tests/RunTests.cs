@@ -1,0 +1,92 @@
+using System;
+using System.IO;
+using System.Linq;
+using UniExpProcess;
+using Xunit;
+
+namespace UniExp.Tests
+{
+    /// <summary>
+    /// The master's run window driving a script through the transceiver stand-in.
+    /// </summary>
+    [Collection("Transceiver")]
+    public class RunTests
+    {
+        /// <summary>
+        /// Copies a script from the test data into a folder of its own, so its logs start empty.
+        /// </summary>
+        public static string CopyScript(string Name)
+        {
+            string Dir = Path.Combine(Path.GetTempPath(), "uniexp-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(Dir);
+            string FileName = Path.Combine(Dir, Name);
+            File.Copy(UI.DataFile(Name), FileName);
+            return FileName;
+        }
+
+        public static ProcessChartForm StartRun(string ExpFileName)
+        {
+            ProcessChartForm Run = new ProcessChartForm();
+            Run.ExpFileName = ExpFileName;
+            Run.Show();
+            Run.btn_Start_Pause.PerformClick();
+            Run.btn_StartSession.PerformClick();
+            return Run;
+        }
+
+        public static int LogRows(string ExpFileName, string SubLog)
+        {
+            string FileName = ExpFileName.Replace(".exp.xml", "." + SubLog + ".txt");
+            return File.Exists(FileName) ? File.ReadAllLines(FileName).Length - 1 : 0;
+        }
+
+        private static void ReportFinished(Listener Participant, string PerformMsg)
+        {
+            Participant.netw.SendMessage("[FOR_MASTER][Master]ShowStatusAndWriteLog#now Test finished action [Result#OK]: "
+                + PerformMsg.Substring(PerformMsg.IndexOf("PerformAction#") + "PerformAction#".Length));
+        }
+
+        [Fact]
+        public void SessionWaitsForEachFinishedReportThenGoesOn()
+        {
+            string ExpFileName = CopyScript("demo.exp.xml");
+            using (Listener Participant = new Listener(9102))
+            {
+                Participant.Register("Participant", "NPP_PROCESS_DATA");
+                ProcessChartForm Run = StartRun(ExpFileName);
+                try
+                {
+                    Assert.NotNull(Participant.WaitFor("[MASTER_EVENT][]SetVariable#SessionID:1"));
+                    string Welcome = Participant.WaitFor("[MASTER_EVENT][Participant]PerformAction#");
+                    Assert.Contains("PerformAction#SessionID:1;ActionID:1.1;ActionMark:-1;ActionName:Welcome;ActionCommand:DisplayTextMessage#Text:Welcome;ResponseType:Button:OK;WaitForExit:Yes", Welcome);
+
+                    // Nothing more is sent until the welcome action is reported finished.
+                    Assert.Null(Participant.WaitFor("PerformAction#", 1000));
+                    ReportFinished(Participant, Welcome);
+
+                    for (int Trial = 1; Trial <= 2; Trial++)
+                    {
+                        Assert.NotNull(Participant.WaitFor("SetVariable#TrialID:" + Trial));
+                        Assert.Contains("ActionLocation:BeforeAction;ActionID:1.2;", Participant.WaitFor("PerformAction#"));
+                        string Hello = Participant.WaitFor("PerformAction#");
+                        Assert.Contains("ConditionID:1;TrialNum:" + Trial + ";ActionLocation:Self;ActionID:1.1.1;", Hello);
+                        Assert.Null(Participant.WaitFor("PerformAction#", 800));
+
+                        // A report for another action does not end the wait.
+                        ReportFinished(Participant, Welcome);
+                        Assert.Null(Participant.WaitFor("PerformAction#", 800));
+
+                        ReportFinished(Participant, Hello);
+                        Assert.Contains("ActionLocation:AfterAction;ActionID:1.3;", Participant.WaitFor("PerformAction#"));
+                    }
+                    Assert.True(UI.WaitUntil(() => LogRows(ExpFileName, "TrialTime") == 2));
+                }
+                finally
+                {
+                    Run.netw.Stop();
+                    Run.Dispose();
+                }
+            }
+        }
+    }
+}

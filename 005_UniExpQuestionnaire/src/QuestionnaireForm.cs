@@ -69,6 +69,7 @@ namespace UniExpQuestionnaire
                         // of different questions do not exclude each other.
                         FlowLayoutPanel Choices = new FlowLayoutPanel();
                         Choices.AutoSize = true;
+                        Choices.AutoSizeMode = AutoSizeMode.GrowAndShrink;
                         Choices.MaximumSize = new Size(TextWidth, 0);
                         Choices.Location = new Point(LeftMargin, Top);
                         foreach (string Choice in GetChoices(q))

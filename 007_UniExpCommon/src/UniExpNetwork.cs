@@ -64,7 +64,6 @@ namespace UniExpCommon
 
         private UdpClient Receiver;
         private UdpClient Sender;
-        private Thread ReceiveThread;
         private volatile bool IfPaused = false;
 
         /// <summary>
@@ -97,13 +96,12 @@ namespace UniExpCommon
             }
             catch (SocketException e)
             {
-                Receiver = null;
                 ShowError("Cannot listen on port " + LocalPort + ": " + e.Message);
                 return;
             }
 
             UdpClient ThisReceiver = Receiver;
-            ReceiveThread = new Thread(() => ReceiveLoop(ThisReceiver));
+            Thread ReceiveThread = new Thread(() => ReceiveLoop(ThisReceiver));
             ReceiveThread.IsBackground = true;
             ReceiveThread.Start();
         }

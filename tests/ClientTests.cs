@@ -1,6 +1,9 @@
 using System;
+using System.Collections.Concurrent;
+using System.Collections.Generic;
 using System.Linq;
 using System.Windows.Forms;
+using UniExpCommon;
 using UniExpProcess;
 using Xunit;
 
@@ -83,6 +86,25 @@ namespace UniExp.Tests
                 Run.netw.Stop();
                 Run.Dispose();
             }
+        }
+    }
+
+    public class EventProcessingTests
+    {
+        [Fact]
+        public void FaultyActionIsShownAndTheClientGoesOn()
+        {
+            BlockingCollection<string> Shown = new BlockingCollection<string>();
+            UniExpEventProcessing.UniExpEventProcessing Events = new UniExpEventProcessing.UniExpEventProcessing();
+            Events.netw = new UniExpNetwork();
+            Events.netw.DisplayMsg = Msg => Shown.Add(Msg);
+            Events.GlobalVariables = new Dictionary<string, string>();
+
+            // Delay without a Duration fails inside the action's own thread.
+            Events.CommandEventProcessing("[MASTER_EVENT][Participant]PerformAction#SessionID:9;ActionID:9.1;ActionMark:-1;ActionName:Bad;ActionCommand:Delay#Wait:3;WaitForExit:No");
+            string Error;
+            Assert.True(Shown.TryTake(out Error, 10000));
+            Assert.Contains("ActionName:Bad", Error);
         }
     }
 }

@@ -21,6 +21,7 @@ namespace UniExp.Tests
 
                 Receiver.netw.Resume();
                 Other.netw.SendMessage("after resume");
+                Assert.Equal("while paused", Receiver.WaitFor("", 2000));
                 Assert.NotNull(Receiver.WaitFor("after resume"));
             }
         }

@@ -1,6 +1,8 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Net;
+using UniExpCommon;
 using UniExpProcess;
 using Xunit;
 
@@ -88,5 +90,34 @@ namespace UniExp.Tests
                 }
             }
         }
-    }
+    
+        [Fact]
+        public void RunWindowClosedByItsTitleBarLetsTheNextOneListen()
+        {
+            string ExpFileName = CopyScript("demo.exp.xml");
+            ProcessChartForm First = new ProcessChartForm();
+            First.ExpFileName = ExpFileName;
+            First.Show();
+            First.Close();
+            // Throws while the closed window still holds the master's port.
+            UniExpNetwork.Listen(new IPEndPoint(IPAddress.Loopback, First.netw.Config.MasterPort)).Close();
+
+            ProcessChartForm Second = new ProcessChartForm();
+            Second.ExpFileName = ExpFileName;
+            Second.Show();
+            try
+            {
+                using (Listener Sender = new Listener(9103))
+                {
+                    Sender.netw.Config.ServerPort = Second.netw.Config.MasterPort;
+                    Sender.netw.SendMessage("[FOR_MASTER][]SetVariable#Heard:Yes");
+                    Assert.True(UI.WaitUntil(() => Second.GlobalVariables.ContainsKey("Heard")));
+                }
+            }
+            finally
+            {
+                Second.Close();
+            }
+        }
+}
 }

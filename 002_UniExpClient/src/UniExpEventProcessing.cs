@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using System.Threading;
 
@@ -30,11 +31,22 @@ namespace UniExpEventProcessing
                 }
 
                 // Action windows are modal and waits sleep, so the action runs on a thread of
-                // its own while this thread stays free to apply variable updates.
+                // its own while this thread stays free to apply variable updates. Its errors are
+                // shown as the network shows those of processing.
                 UniExpComponents.UniExpComponents Components = new UniExpComponents.UniExpComponents();
                 Components.netw = netw;
                 Components.GlobalVariables = GlobalVariables;
-                Thread ActionThread = new Thread(() => Components.PerformAction(ActionContent));
+                Thread ActionThread = new Thread(() =>
+                {
+                    try
+                    {
+                        Components.PerformAction(ActionContent);
+                    }
+                    catch (Exception e)
+                    {
+                        netw.DisplayMsg("Error when performing \"" + ActionContent + "\": " + e.Message);
+                    }
+                });
                 ActionThread.SetApartmentState(ApartmentState.STA);
                 ActionThread.IsBackground = true;
                 ActionThread.Start();

@@ -669,6 +669,7 @@ namespace UniExpProcess
         private void ProcessChartForm_FormClosing(object sender, FormClosingEventArgs e)
         {
             timer_Exp.Enabled = false;
+            netw.Stop();
         }
 
         private void timer_Exp_Tick(object sender, EventArgs e)

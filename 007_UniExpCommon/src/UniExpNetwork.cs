@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Net;
 using System.Net.Sockets;
@@ -48,7 +49,8 @@ namespace UniExpCommon
 
     /// <summary>
     /// Message exchange with the data transceiver over UDP. Every message is one datagram of
-    /// UTF-8 text. Received messages are handed to ContentProcessing from a background thread.
+    /// UTF-8 text. Received messages are handed to ContentProcessing from a background thread, in
+    /// the order they came; those that come while paused wait for Resume or Start.
     /// </summary>
     public class UniExpNetwork
     {
@@ -65,6 +67,8 @@ namespace UniExpCommon
         private UdpClient Receiver;
         private UdpClient Sender;
         private volatile bool IfPaused = false;
+        private readonly Queue<string> Held = new Queue<string>();
+        private bool Delivering = false;
 
         /// <summary>
         /// The local address used to reach the server.
@@ -86,7 +90,7 @@ namespace UniExpCommon
         /// </summary>
         public void Start()
         {
-            IfPaused = false;
+            Resume();
             if (Receiver != null)
                 return;
 
@@ -141,8 +145,38 @@ namespace UniExpCommon
                     return; // closed by Stop
                 }
 
-                if (IfPaused || ContentProcessing == null)
+                if (ContentProcessing == null)
                     continue;
+                lock (Held)
+                    Held.Enqueue(ContentTxt);
+                Deliver();
+            }
+        }
+
+        /// <summary>
+        /// Hands the held messages to ContentProcessing until none is left or the network is paused.
+        /// Only one thread delivers at a time, so the order is kept.
+        /// </summary>
+        private void Deliver()
+        {
+            lock (Held)
+            {
+                if (Delivering)
+                    return;
+                Delivering = true;
+            }
+            while (true)
+            {
+                string ContentTxt;
+                lock (Held)
+                {
+                    if (IfPaused || Held.Count == 0)
+                    {
+                        Delivering = false;
+                        return;
+                    }
+                    ContentTxt = Held.Dequeue();
+                }
                 try
                 {
                     ContentProcessing(ContentTxt);
@@ -162,6 +196,7 @@ namespace UniExpCommon
         public void Resume()
         {
             IfPaused = false;
+            ThreadPool.QueueUserWorkItem(State => Deliver());
         }
 
         public void Stop()

@@ -1,4 +1,5 @@
 using System;
+using System.IO;
 using System.Reflection;
 using System.Windows.Forms;
 using UniExpMaster;
@@ -62,5 +63,68 @@ namespace UniExp.Tests
                 Assert.Equal(360, Numbers.Items[59]);
             }
         }
-    }
+    
+        /// <summary>
+        /// Opens the action editor on Action, as a double-click does, and confirms it.
+        /// </summary>
+        private static string Edited(UniExpAction Action)
+        {
+            using (EditActionForm Editor = new EditActionForm(Action))
+            {
+                Editor.Show();
+                ((Button)Editor.Controls.Find("btn_OK", true)[0]).PerformClick();
+            }
+            return Action.Command;
+        }
+
+        [Fact]
+        public void ActionEditorKeepsTheCommandsTextAndDuration()
+        {
+            UniExpExperiment Exp = new UniExpExperiment();
+            Assert.True(Exp.ReadExperiment(UI.DataFile("demo.exp.xml")));
+
+            string Hello = Edited(Exp.Sessions[0].Conditions[0].Actions[0]);
+            Assert.StartsWith("DisplayTextMessage#", Hello);
+            Assert.Contains(";Text:Hello", Hello);
+            Assert.Contains(";Duration:0.5", Hello);
+
+            string Welcome = Edited(Exp.Sessions[0].Actions[0]);
+            Assert.Contains(";Text:Welcome", Welcome);
+            Assert.DoesNotContain("Duration", Welcome);
+        }
+
+        [Fact]
+        public void GeneratedActionKeepsItsTypeAndCommandThroughTheEditor()
+        {
+            UniExpExperiment Exp = new UniExpExperiment();
+            Exp.IVSettings.Add(new UniExpIVSetting { IV_Name = "Load", IV_Levels = new[] { "Low", "High" } });
+            UI.WhenOpen("MessageBoxForm", f => f.DialogResult = DialogResult.Yes);
+            Exp.GenerateExpFromSettings();
+            UniExpAction Intro = Exp.Sessions[0].Actions[0];
+
+            Assert.Equal("PlayVideo", Intro.Type);
+            Assert.Equal("PlayVideo#Source:ExpIntrod.mp4;Loop:Yes", Edited(Intro));
+        }
+
+        [Fact]
+        public void NewParticipantFileHeaderNamesTheBetweenSubjectsVariables()
+        {
+            using (ExpDesignForm Design = new ExpDesignForm())
+            {
+                Design.Experiment.IVSettings.Add(new UniExpIVSetting { IV_Name = "Group", IV_Levels = new[] { "A", "B" } });
+                Design.Experiment.IVSettings.Add(new UniExpIVSetting { IV_Name = "WithinLoad", IfBetweenSubjects = false, IV_Levels = new[] { "Low", "High" } });
+                string FileName = Path.GetTempFileName();
+                Call(Design, "NewParticipantFile", FileName);
+                Assert.Equal(FileName, Design.Controls.Find("textBox_ParticipantFile", true)[0].Text);
+
+                File.AppendAllText(FileName, "P01;B;2,1");
+                UniExpParticipants Participants = new UniExpParticipants();
+                Assert.True(Participants.ReadParticipants(FileName));
+                Assert.Equal("B", Participants.ParticipantList[0].BetweenSubjectsSettings["Group"]);
+                Assert.Single(Participants.ParticipantList[0].BetweenSubjectsSettings);
+                Assert.Equal("2,1", Participants.ParticipantList[0].ExpSequence);
+                File.Delete(FileName);
+            }
+        }
+}
 }

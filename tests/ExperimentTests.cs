@@ -11,7 +11,7 @@ namespace UniExp.Tests
         private static string Describe(UniExpExperiment Exp)
         {
             List<string> Lines = new List<string> { Exp.Name + "|" + Exp.Description };
-            System.Func<UniExpAction, string> Action = a => a.ID + "|" + a.Name + "|" + a.Command + "|" + a.Type + "|" + a.Performer + "|" + a.StartCondition + "|" + a.WaitForExit;
+            System.Func<UniExpAction, string> Action = a => a.ID + "|" + a.Name + "|" + a.Command + "|" + a.Type + "|" + a.Description + "|" + a.Performer + "|" + a.StartCondition + "|" + a.WaitForExit;
             foreach (UniExpSession s in Exp.Sessions)
             {
                 Lines.Add("Session " + s.ID + "|" + s.Name + "|" + s.Mark);
@@ -33,10 +33,10 @@ namespace UniExp.Tests
             UniExpExperiment Exp = new UniExpExperiment();
             Assert.True(Exp.ReadExperiment(UI.DataFile("demo.exp.xml")));
             string First = Describe(Exp);
-            Assert.Contains("Before 1.2|Ready|SetCountdown#TimeAmount:1|SetCountdown|Participant||False", First);
-            Assert.Contains("After 1.3|Rest|Delay#Duration:1|SimpleCommand|Participant|Go:Yes|False", First);
+            Assert.Contains("Before 1.2|Ready|SetCountdown#TimeAmount:1|SetCountdown|Read this first|Participant||False", First);
+            Assert.Contains("After 1.3|Rest|Delay#Duration:1|SimpleCommand||Participant|Go:Yes|False", First);
             Assert.Contains("Condition 1|Easy|2|Level=1", First);
-            Assert.Contains("Condition action 1.1.1|Hello|DisplayTextMessage#Text:Hello;Duration:0.5|DisplayTextMessage|Participant||True", First);
+            Assert.Contains("Condition action 1.1.1|Hello|DisplayTextMessage#Text:Hello;Duration:0.5|DisplayTextMessage||Participant||True", First);
 
             string Saved = Path.GetTempFileName();
             Assert.True(Exp.SaveExperiment(Saved));

@@ -195,8 +195,8 @@ namespace UniExpMaster
                         { checkBox_IfWaitForExit.Checked = false; }
 
                         // The keys looked up below are the same keys SaveActionContent writes into
-                        // Command.
-                        MyTools.GetPairs(tmpDic, CurrentAction.Command);
+                        // Command, after the type and its '#'.
+                        MyTools.GetPairs(tmpDic, CurrentAction.Command.Substring(CurrentAction.Command.IndexOf('#') + 1));
 
                         if(tmpDic.ContainsKey("Source"))
                         { textBox_Source.Text = tmpDic["Source"]; }
@@ -213,13 +213,17 @@ namespace UniExpMaster
                         else
                         { checkBox_IfFlash.Checked = false; }
 
+                        string Duration = "";
                         if(tmpDic.ContainsKey("Duration"))
-                        {maskedTextBox_Duration.Text = tmpDic["Duration"];}
+                        {Duration = tmpDic["Duration"];}
 
                         // This runs after the Duration check, so TimeAmount wins when a command
                         // holds both keys.
                         if(tmpDic.ContainsKey("TimeAmount"))
-                        {maskedTextBox_Duration.Text = tmpDic["TimeAmount"];}
+                        {Duration = tmpDic["TimeAmount"];}
+                        // The mask "99999.999" has its point at the sixth place, so the whole part
+                        // is padded with spaces, the mask's empty places, to five.
+                        maskedTextBox_Duration.Text = Duration.PadLeft(Duration.Length + 5 - (Duration + ".").IndexOf('.'));
 
                         if(tmpDic.ContainsKey("Text"))
                         {textBox_Text.Text = tmpDic["Text"];}
@@ -334,18 +338,21 @@ namespace UniExpMaster
                         }
 
                         //-拼接停留时间
-                        if (maskedTextBox_Duration.Enabled == true && maskedTextBox_Duration.Text.Trim() != "")
+                        // The box's text keeps the mask's empty places and its point: "     ." when
+                        // empty, "    1.5" for 1.5.
+                        string Duration = maskedTextBox_Duration.Text.Replace(" ", "").TrimEnd('.');
+                        if (maskedTextBox_Duration.Enabled == true && Duration != "")
                         {
                             // The two timer types store the duration box under TimeAmount; all
                             // other types store it under Duration. DisplayActionContent reads both
                             // keys back into the same box.
                             if (CurrentAction.Type == "SetTimePressure" || CurrentAction.Type == "SetCountdown")
                             {
-                                CurrentAction.Command = CurrentAction.Command + ";TimeAmount:" + maskedTextBox_Duration.Text.Trim();
+                                CurrentAction.Command = CurrentAction.Command + ";TimeAmount:" + Duration;
                             }
                             else
                             {
-                                CurrentAction.Command = CurrentAction.Command + ";Duration:" + maskedTextBox_Duration.Text.Trim();
+                                CurrentAction.Command = CurrentAction.Command + ";Duration:" + Duration;
                             }
                         }
 

@@ -773,6 +773,35 @@ namespace UniExpMaster
 
         private void btn_NewParticipantFile_Click(object sender, EventArgs e)
         {
+            SaveFileDialog theFileDlg = new SaveFileDialog();
+            theFileDlg.Filter = "参试者安排文件|*.sub.txt";
+            if (theFileDlg.ShowDialog() == DialogResult.OK)
+            {
+                NewParticipantFile(theFileDlg.FileName);
+            }
+        }
+
+        /// <summary>
+        /// Writes the header row that ReadParticipants reads (ParticipantID, each between-subjects
+        /// IV name, ExpSequence), for the participants' rows to be added below it.
+        /// </summary>
+        private void NewParticipantFile(string FileName)
+        {
+            string Header = "ParticipantID";
+            foreach (UniExpIVSetting IV in Experiment.IVSettings)
+            {
+                if (IV.IfBetweenSubjects)
+                    Header = Header + ";" + IV.IV_Name;
+            }
+            File.WriteAllText(FileName, Header + ";ExpSequence" + Environment.NewLine, System.Text.Encoding.UTF8);
+
+            ParFileName = FileName;
+            string theCurrentDirectory = Environment.CurrentDirectory;
+            if (ParFileName.Contains(theCurrentDirectory))
+            {
+                ParFileName = ParFileName.Replace(theCurrentDirectory, ".");
+            }
+            textBox_ParticipantFile.Text = ParFileName;
         }
 
 

@@ -887,6 +887,27 @@ namespace UniExpProcess
             }
             #endregion
 
+            #region Description
+
+            TargetText = "<Description>";
+            if (LineText.Contains(TargetText))
+            {
+                action.Description = LineText.Substring(LineText.IndexOf(TargetText) + TargetText.Length);
+                if (action.Description.IndexOf("</") > 0)
+                    action.Description = action.Description.Substring(0, action.Description.IndexOf("</"));
+                else
+                    action.Description = "";
+
+                action.Description = action.Description.Trim();
+                if (!string.IsNullOrEmpty(action.Description))
+                {
+                    if (action.Description.Contains(";"))
+                        action.Description = action.Description.Replace(';', '|');
+                }
+                return;
+            }
+            #endregion
+
             #region Wait for Exit
 
             TargetText = "<WaitForExit>";
@@ -2525,6 +2546,7 @@ namespace UniExpProcess
             action.Name = "实验介绍";
             action.Description = "介绍实验的基本内容和步骤，理解实验过程可能存在的风险以及本实验关于参与自愿性、隐私及知识产权的约定。如确定参与实验，请签署知情同意书。";
             action.Command = "PlayVideo#Source:ExpIntrod.mp4;Loop:Yes";
+            action.GetActionType();
             action.Performer = "参试者";
             action.ResponseType = "Button:完成,取消";
             action.ResponseTips = "如果你已经理解，请点击“完成”按钮；如果你决定放弃，请点击“取消”按钮。";
@@ -2548,6 +2570,7 @@ namespace UniExpProcess
             action.Name = "实验培训";
             action.Description = "详细介绍实验实验平台、操作要点和任务内容及要求，根据主试的要求完成正式实验前的练习。";
             action.Command = "PlayVideo#Source:Training.mp4;Loop:Yes";
+            action.GetActionType();
             action.Performer = "参试者";
             action.ResponseType = "Button:完成";
             action.ResponseTips = "如果你已经理解，请点击“完成”按钮并开始练习。";
@@ -2578,6 +2601,7 @@ namespace UniExpProcess
             action.ID = sessionOrder.ToString() + keyFen + actionOrder.ToString();
             action.Name = "设置仿真器";
             action.Command = "Setup#Fault:LOCA";
+            action.GetActionType();
             action.Performer = "仿真器";
             session.Actions.Add(action);
 
@@ -2586,6 +2610,7 @@ namespace UniExpProcess
             action.ID = sessionOrder.ToString() + keyFen + actionOrder.ToString();
             action.Name = "启动各程序";
             action.Command = "Start";
+            action.GetActionType();
             action.Performer = "";
             session.Actions.Add(action);
             this.Sessions.Add(session);

@@ -702,14 +702,7 @@ namespace UniExpMaster
             theFileDlg.Filter = "实验平台说明文件|*.app.xml";
             if (theFileDlg.ShowDialog() == DialogResult.OK)
             {
-                AppFileName = theFileDlg.FileName;
-                // Paths under the working directory are stored relative to it, and so only resolve
-                // while the working directory stays the same.
-                string theCurrentDirectory = Environment.CurrentDirectory;
-                if (AppFileName.Contains(theCurrentDirectory))
-                {
-                    AppFileName = AppFileName.Replace(theCurrentDirectory, ".");
-                }
+                AppFileName = RelativeToWorkingDirectory(theFileDlg.FileName);
                 if (Application.ReadApplication(AppFileName))
                 {
                     ShowAlternativeExpConditions();
@@ -746,14 +739,7 @@ namespace UniExpMaster
             theFileDlg.Filter = "参试者安排文件|*.sub.txt";
             if (theFileDlg.ShowDialog() == DialogResult.OK)
             {
-                ParFileName = theFileDlg.FileName;
-                // Paths under the working directory are stored relative to it, and so only resolve
-                // while the working directory stays the same.
-                string theCurrentDirectory = Environment.CurrentDirectory;
-                if (ParFileName.Contains(theCurrentDirectory))
-                {
-                    ParFileName = ParFileName.Replace(theCurrentDirectory, ".");
-                }
+                ParFileName = RelativeToWorkingDirectory(theFileDlg.FileName);
 
                 if (Experiment.Participants.ReadParticipants(ParFileName))
                 {
@@ -795,13 +781,22 @@ namespace UniExpMaster
             }
             File.WriteAllText(FileName, Header + ";ExpSequence" + Environment.NewLine, System.Text.Encoding.UTF8);
 
-            ParFileName = FileName;
-            string theCurrentDirectory = Environment.CurrentDirectory;
-            if (ParFileName.Contains(theCurrentDirectory))
-            {
-                ParFileName = ParFileName.Replace(theCurrentDirectory, ".");
-            }
+            ParFileName = RelativeToWorkingDirectory(FileName);
             textBox_ParticipantFile.Text = ParFileName;
+        }
+
+        /// <summary>
+        /// Paths under the working directory are stored relative to it, and so only resolve while
+        /// the working directory stays the same.
+        /// </summary>
+        private static string RelativeToWorkingDirectory(string FileName)
+        {
+            string theCurrentDirectory = Environment.CurrentDirectory;
+            if (FileName.Contains(theCurrentDirectory))
+            {
+                FileName = FileName.Replace(theCurrentDirectory, ".");
+            }
+            return FileName;
         }
 
 

@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Windows.Forms;
 using Xunit;
 
 namespace UniExp.Tests
@@ -23,7 +24,10 @@ namespace UniExp.Tests
             Assert.Equal("2", Tools.GetValueByNameFromPairsText("a:1;b:2;c:3", "b"));
             Assert.Equal("1", Tools.GetValueByNameFromPairsText("a:1;b:2", "a"));
             Assert.Equal("", Tools.GetValueByNameFromPairsText("a:1", "z"));
+            Assert.Equal("2", Tools.GetValueByNameFromPairsText("ab:1;a:2", "a"));
+            Assert.Equal("", Tools.GetValueByNameFromPairsText("x:a:1", "a"));
             Assert.Equal("a:1;b:2;", Tools.DictionaryToPairText(Tools.PairTextToDictionary("a:1;b:2")));
+            Assert.Equal("list:x|y;", Tools.DictionaryToPairText(Tools.PairTextToDictionary("list:x|y")));
         }
 
         private Dictionary<string, string> Abcd()
@@ -82,10 +86,27 @@ namespace UniExp.Tests
             Assert.True(Meets("x:>4;word:>=5"));
             Assert.False(Meets("x:>4;word:<5"));
 
-            Assert.False(Meets("name:abc"));
+            Assert.True(Meets("name:abc"));
+            Assert.False(Meets("name:abd"));
             Assert.False(Meets("missing:1"));
             Assert.False(Meets("x:<abc"));
             Assert.False(Tools.IfMeetConditions(Vars, new Dictionary<string, string>()));
+        }
+
+        [Fact]
+        public void LanguageSwitchGoesPastMenuSeparators()
+        {
+            using (Form Window = new Form())
+            {
+                MenuStrip Menu = new MenuStrip();
+                ToolStripMenuItem FileMenu = new ToolStripMenuItem("File");
+                FileMenu.DropDownItems.Add(new ToolStripSeparator());
+                Menu.Items.Add(FileMenu);
+                Menu.Items.Add(new ToolStripSeparator());
+                Window.Controls.Add(Menu);
+
+                Assert.Null(Record.Exception(() => Tools.SetLanguage(Window, typeof(UniExpMaster.UniExpMaster))));
+            }
         }
 
         [Fact]

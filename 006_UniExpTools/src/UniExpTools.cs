@@ -18,13 +18,14 @@ namespace UniExpTools
                 return "";
 
             String SourceValue = "";
-            // A match at index 0 counts as the first pair. The Contains check passes for any
-            // ":"-suffixed occurrence, so a name that appears only inside another key or value
-            // lands on the ";Name:" search, which returns -1 + 1 = 0 and reads from the start.
-            if ( Source.IndexOf(Name) == 0 )
+            // The name counts only as a whole key: "Name:" at the start, or ";Name:" later on. A
+            // longer key that starts with the name, or the name inside another pair, is no match.
+            if ( Source.StartsWith(Name + ":") )
                 SourceValue = Source;
-            else
+            else if ( Source.Contains(";" + Name + ":") )
                 SourceValue = Source.Substring(Source.IndexOf(";" + Name + ":") + 1);
+            else
+                return "";
 
             if ( SourceValue.Contains(";") )
                 SourceValue = SourceValue.Substring(SourceValue.IndexOf(":") + 1, SourceValue.IndexOf(";") - SourceValue.IndexOf(":") - 1);
@@ -254,7 +255,7 @@ namespace UniExpTools
 
         /// <summary>
         /// All conditions must hold (logical AND). An empty condition set is false, not vacuously
-        /// true, and a variable that is missing or not numeric fails the whole check.
+        /// true, and a variable that is missing fails the whole check.
         /// </summary>
         public bool IfMeetConditions(Dictionary<string, string> GlobalVariables, Dictionary<string, string> Conditions)
         {
@@ -270,21 +271,24 @@ namespace UniExpTools
 
                 double dGlobalVar;
                 // The invariant culture means '.' is the only decimal separator, whatever the
-                // machine locale.
+                // machine locale. A variable that is not a number, such as "Yes", can only equal
+                // the condition's text exactly.
                 if (!double.TryParse(GlobalVariables[Key], System.Globalization.NumberStyles.Float, CultureInfo.InvariantCulture, out dGlobalVar))
                 {
-                    return false;
+                    if (GlobalVariables[Key] != Conditions[Key])
+                        return false;
+                    continue;
                 }
 
                 string strCondition = Conditions[Key];
                 double dCondVar;
-                // strCondition[0] throws on an empty condition value. A lone "<" or ">" also
-                // throws at the next index.
-                switch(strCondition[0])
+                // An empty condition value, or a lone "<" or ">", has no number to compare with
+                // and fails.
+                switch(strCondition.FirstOrDefault())
                 {
                     case '<':
                         strCondition = strCondition.Substring(1);
-                        if (strCondition[0] == '=')
+                        if (strCondition.StartsWith("="))
                         {
                             strCondition = strCondition.Substring(1);
                             if (!double.TryParse(strCondition, System.Globalization.NumberStyles.Float, CultureInfo.InvariantCulture, out dCondVar))
@@ -312,7 +316,7 @@ namespace UniExpTools
                         break;
                     case '>':
                         strCondition = strCondition.Substring(1);
-                         if (strCondition[0] == '=')
+                         if (strCondition.StartsWith("="))
                         {
                             strCondition = strCondition.Substring(1);
                             if (!double.TryParse(strCondition, System.Globalization.NumberStyles.Float, CultureInfo.InvariantCulture, out dCondVar))
@@ -342,9 +346,8 @@ namespace UniExpTools
                     default:
                         // "=5" compares numerically, so "5.0" equals "5". Text with no operator is
                         // compared as an exact string against the raw variable text, so "5.0" does
-                        // not equal "5" there. That comparison happens only after the variable has
-                        // already parsed as a number.
-                        if (strCondition[0] == '=')
+                        // not equal "5" there.
+                        if (strCondition.StartsWith("="))
                         {
                             strCondition = strCondition.Substring(1);
                             if (!double.TryParse(strCondition, System.Globalization.NumberStyles.Float, CultureInfo.InvariantCulture, out dCondVar))
@@ -379,9 +382,9 @@ namespace UniExpTools
             string PairTxt = "";
             foreach (string Key in SourceDictionary.Keys)
             {
-                // Keys and values are written back raw, so a value holding ';' is not re-escaped
-                // to '|' and will split on the next parse.
-                PairTxt = PairTxt + Key + ":" + SourceDictionary[Key] + ";";
+                // A ';' inside a value is written back as '|', the escape GetPairs turns into ';'
+                // again, so the value does not split on the next parse.
+                PairTxt = PairTxt + Key + ":" + SourceDictionary[Key].Replace(';', '|') + ";";
             }
 
             return PairTxt;
@@ -531,15 +534,15 @@ namespace UniExpTools
                     MenuStrip cMenuStrip = (MenuStrip)c;
                     if (cMenuStrip.Items.Count > 0)
                     {
-                        // The foreach casts every item to ToolStripMenuItem, so a separator or
-                        // other item type throws InvalidCastException.
-                        foreach (ToolStripMenuItem l in cMenuStrip.Items)
+                        // Separators and other item types take their resources too; only menu
+                        // items have drop-down items to walk.
+                        foreach (ToolStripItem l in cMenuStrip.Items)
                         {
                             resources.ApplyResources(l, l.Name);
 
-                            if (l.DropDownItems.Count > 0)
+                            if (l is ToolStripMenuItem && ((ToolStripMenuItem)l).DropDownItems.Count > 0)
                             {
-                                foreach (ToolStripMenuItem m in l.DropDownItems)
+                                foreach (ToolStripItem m in ((ToolStripMenuItem)l).DropDownItems)
                                 {
                                     resources.ApplyResources(m, m.Name);
 

@@ -61,13 +61,13 @@ namespace UniExpProcess
                         if (LineText[0] == '&')
                             continue;
 
-                        // Text after // or '&' is cut off before any token is searched, so these
-                        // characters also end a quoted value.
-                        if (LineText.Contains("//"))
-                            LineText = LineText.Substring(0, LineText.IndexOf("//"));
+                        // Text after a // or '&' that follows the line's last '>' is cut off before
+                        // any token is searched.
+                        if (LineText.IndexOf("//", LineText.LastIndexOf('>') + 1) >= 0)
+                            LineText = LineText.Substring(0, LineText.IndexOf("//", LineText.LastIndexOf('>') + 1));
 
-                        if (LineText.Contains("&"))
-                            LineText = LineText.Substring(0, LineText.IndexOf("&"));
+                        if (LineText.IndexOf("&", LineText.LastIndexOf('>') + 1) >= 0)
+                            LineText = LineText.Substring(0, LineText.IndexOf("&", LineText.LastIndexOf('>') + 1));
 
                         // A line containing <!-- is dropped whole. Without --> on the same line,
                         // reading skips ahead to the first line containing -->, and that line is

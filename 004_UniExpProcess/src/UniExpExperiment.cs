@@ -1208,13 +1208,13 @@ namespace UniExpProcess
                             continue; //Alternative (Script track without replacing)
 
 
-                        // Everything from the first "//" or '&' onward is cut off as a trailing
-                        // note. This applies inside values too, so a value containing "//" or '&'
-                        // is truncated at that point.
-                        if (LineText.Contains("//"))
-                            LineText = LineText.Substring(0, LineText.IndexOf("//"));
-                        if (LineText.Contains("&"))
-                            LineText = LineText.Substring(0, LineText.IndexOf("&"));
+                        // Everything from the first "//" or '&' after the line's last '>' is cut
+                        // off as a trailing note. One inside a value, such as a web address in a
+                        // description, stays.
+                        if (LineText.IndexOf("//", LineText.LastIndexOf('>') + 1) >= 0)
+                            LineText = LineText.Substring(0, LineText.IndexOf("//", LineText.LastIndexOf('>') + 1));
+                        if (LineText.IndexOf("&", LineText.LastIndexOf('>') + 1) >= 0)
+                            LineText = LineText.Substring(0, LineText.IndexOf("&", LineText.LastIndexOf('>') + 1));
 
                         // The line holding "<!--" is dropped whole, even if it also holds "-->" or
                         // text before the marker. Reading then skips lines up to and including the
@@ -1267,10 +1267,10 @@ namespace UniExpProcess
                                 continue; //Alternative (Script track without replacing)
 
 
-                            if (LineText.Contains("//"))
-                                LineText = LineText.Substring(0, LineText.IndexOf("//"));
-                            if (LineText.Contains("&"))
-                                LineText = LineText.Substring(0, LineText.IndexOf("&"));
+                            if (LineText.IndexOf("//", LineText.LastIndexOf('>') + 1) >= 0)
+                                LineText = LineText.Substring(0, LineText.IndexOf("//", LineText.LastIndexOf('>') + 1));
+                            if (LineText.IndexOf("&", LineText.LastIndexOf('>') + 1) >= 0)
+                                LineText = LineText.Substring(0, LineText.IndexOf("&", LineText.LastIndexOf('>') + 1));
 
                             if (LineText.Contains("<!--"))
                             {
@@ -1368,10 +1368,10 @@ namespace UniExpProcess
                                             continue; //Alternative (Script track without replacing)
 
 
-                                        if (LineText.Contains("//"))
-                                            LineText = LineText.Substring(0, LineText.IndexOf("//"));
-                                        if (LineText.Contains("&"))
-                                            LineText = LineText.Substring(0, LineText.IndexOf("&"));
+                                        if (LineText.IndexOf("//", LineText.LastIndexOf('>') + 1) >= 0)
+                                            LineText = LineText.Substring(0, LineText.IndexOf("//", LineText.LastIndexOf('>') + 1));
+                                        if (LineText.IndexOf("&", LineText.LastIndexOf('>') + 1) >= 0)
+                                            LineText = LineText.Substring(0, LineText.IndexOf("&", LineText.LastIndexOf('>') + 1));
 
                                         if (LineText.Contains("<!--"))
                                         {
@@ -1426,10 +1426,10 @@ namespace UniExpProcess
                                             continue; //Alternative (Script track without replacing)
 
 
-                                        if (LineText.Contains("//"))
-                                            LineText = LineText.Substring(0, LineText.IndexOf("//"));
-                                        if (LineText.Contains("&"))
-                                            LineText = LineText.Substring(0, LineText.IndexOf("&"));
+                                        if (LineText.IndexOf("//", LineText.LastIndexOf('>') + 1) >= 0)
+                                            LineText = LineText.Substring(0, LineText.IndexOf("//", LineText.LastIndexOf('>') + 1));
+                                        if (LineText.IndexOf("&", LineText.LastIndexOf('>') + 1) >= 0)
+                                            LineText = LineText.Substring(0, LineText.IndexOf("&", LineText.LastIndexOf('>') + 1));
 
                                         if (LineText.Contains("<!--"))
                                         {
@@ -1482,10 +1482,10 @@ namespace UniExpProcess
                                                     continue; //Alternative (Script track without replacing)
 
 
-                                                if (LineText.Contains("//"))
-                                                    LineText = LineText.Substring(0, LineText.IndexOf("//"));
-                                                if (LineText.Contains("&"))
-                                                    LineText = LineText.Substring(0, LineText.IndexOf("&"));
+                                                if (LineText.IndexOf("//", LineText.LastIndexOf('>') + 1) >= 0)
+                                                    LineText = LineText.Substring(0, LineText.IndexOf("//", LineText.LastIndexOf('>') + 1));
+                                                if (LineText.IndexOf("&", LineText.LastIndexOf('>') + 1) >= 0)
+                                                    LineText = LineText.Substring(0, LineText.IndexOf("&", LineText.LastIndexOf('>') + 1));
 
                                                 if (LineText.Contains("<!--"))
                                                 {

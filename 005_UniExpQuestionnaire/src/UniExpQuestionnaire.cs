@@ -37,6 +37,8 @@ namespace UniExpQuestionnaire
       {
          Name = "";
          Description = "";
+         LayoutWidth = 1000;
+         MaxLayoutHeight = 1600;
          VariableNames = "";
          Questions.Clear();
          Note = "";
@@ -70,17 +72,15 @@ namespace UniExpQuestionnaire
                // line only cuts off the rest of it below.
                if (StrLine.Contains("//") && StrLine.IndexOf("//") == 0)   // comment line
                   continue;
-               // A line starting with '&' is also skipped, so any text after an '&' on other lines
-               // is dropped too and can never reach a field value.
+               // A line starting with '&' is also skipped.
                if (StrLine[0] == '&')  // comment line
                   continue;
-               // Cutting at the first "//" or '&' is done before any tag is matched, so a value
-               // such as a path or text that contains "//" or '&' loses everything from that point
-               // on.
-               if (StrLine.Contains("//"))
-                  StrLine = StrLine.Substring(0, StrLine.IndexOf("//"));
-               if (StrLine.Contains("&"))
-                  StrLine = StrLine.Substring(0, StrLine.IndexOf("&"));
+               // A "//" or '&' after the line's last '>' starts a trailing comment, which is cut off
+               // before any tag is matched. One inside a value, such as a web address, stays.
+               if (StrLine.IndexOf("//", StrLine.LastIndexOf('>') + 1) >= 0)
+                  StrLine = StrLine.Substring(0, StrLine.IndexOf("//", StrLine.LastIndexOf('>') + 1));
+               if (StrLine.IndexOf("&", StrLine.LastIndexOf('>') + 1) >= 0)
+                  StrLine = StrLine.Substring(0, StrLine.IndexOf("&", StrLine.LastIndexOf('>') + 1));
 
                // A "<!--" anywhere on the line drops the whole line, including any tag before it.
                // A block comment that ends on the same line costs only that line; otherwise every
@@ -229,10 +229,10 @@ namespace UniExpQuestionnaire
                         continue;
                      if (StrLine[0] == '&')  // comment line
                         continue;
-                     if (StrLine.Contains("//"))
-                        StrLine = StrLine.Substring(0, StrLine.IndexOf("//"));
-                     if (StrLine.Contains("&"))
-                        StrLine = StrLine.Substring(0, StrLine.IndexOf("&"));
+                     if (StrLine.IndexOf("//", StrLine.LastIndexOf('>') + 1) >= 0)
+                        StrLine = StrLine.Substring(0, StrLine.IndexOf("//", StrLine.LastIndexOf('>') + 1));
+                     if (StrLine.IndexOf("&", StrLine.LastIndexOf('>') + 1) >= 0)
+                        StrLine = StrLine.Substring(0, StrLine.IndexOf("&", StrLine.LastIndexOf('>') + 1));
 
                      if (StrLine.Contains("<!--"))   // skip a long comment sequence
                      {
@@ -296,9 +296,8 @@ namespace UniExpQuestionnaire
                      TmpStr = "<Image ";
                      if (StrLine.Contains(TmpStr))
                      {
-                        // Attributes are read from the same line as the <Image tag. Once FileName
-                        // is found, continue skips Width and Height, so they keep their defaults
-                        // of 800 by 600 unless the line has no FileName.
+                        // Attributes are read from the same line as the <Image tag. Width and
+                        // Height keep their defaults of 800 by 600 when the line lacks them.
                         TmpStr = "FileName=\"";
                         if (StrLine.Contains(TmpStr))
                         {
@@ -307,7 +306,6 @@ namespace UniExpQuestionnaire
                               rstQuestion.ImageFile = rstQuestion.ImageFile.Substring(0, rstQuestion.ImageFile.IndexOf("\""));
                            else
                               rstQuestion.ImageFile = "";
-                           continue;
                         }
                         TmpStr = "Width=\"";
                         if (StrLine.Contains(TmpStr))
@@ -327,6 +325,7 @@ namespace UniExpQuestionnaire
                            else TmpStr1 = "";
                            rstQuestion.ImageHeight = Convert.ToInt32(TmpStr1);
                         }
+                        continue;
                      }
                      TmpStr = "<Audio ";
                      if (StrLine.Contains(TmpStr))
@@ -346,8 +345,8 @@ namespace UniExpQuestionnaire
                      TmpStr = "<Video ";
                      if (StrLine.Contains(TmpStr))
                      {
-                        // Like images, a video line that holds FileName skips the Width and Height
-                        // that follow, so the 800 by 600 defaults stay.
+                        // Like images, Width and Height keep the 800 by 600 defaults when the line
+                        // lacks them.
                         TmpStr = "FileName=\"";
                         if (StrLine.Contains(TmpStr))
                         {
@@ -356,7 +355,6 @@ namespace UniExpQuestionnaire
                               rstQuestion.VideoFile = rstQuestion.VideoFile.Substring(0, rstQuestion.VideoFile.IndexOf("\""));
                            else
                               rstQuestion.VideoFile = "";
-                           continue;
                         }
                         TmpStr = "Width=\"";
                         if (StrLine.Contains(TmpStr))
@@ -376,6 +374,7 @@ namespace UniExpQuestionnaire
                            else TmpStr1 = "";
                            rstQuestion.VideoHeight = Convert.ToInt32(TmpStr1);
                         }
+                        continue;
                      }
                      TmpStr = "<Type>";
                      if (StrLine.Contains(TmpStr))
@@ -476,12 +475,20 @@ namespace UniExpQuestionnaire
                      if (StrLine.Contains(TmpStr))
                      {
                         rstQuestion.CorrectAnswer = StrLine.Substring(StrLine.IndexOf(TmpStr) + TmpStr.Length);
-                        // No continue follows, but this is the last check in the loop, so control
-                        // moves straight on to the next line.
                         if (rstQuestion.CorrectAnswer.IndexOf("</") > 0)
                            rstQuestion.CorrectAnswer = rstQuestion.CorrectAnswer.Substring(0, rstQuestion.CorrectAnswer.IndexOf("</"));
                         else
                            rstQuestion.CorrectAnswer = "";
+                        continue;
+                     }
+                     TmpStr = "<Note>";
+                     if (StrLine.Contains(TmpStr))
+                     {
+                        rstQuestion.Note = StrLine.Substring(StrLine.IndexOf(TmpStr) + TmpStr.Length);
+                        if (rstQuestion.Note.IndexOf("</") > 0)
+                           rstQuestion.Note = rstQuestion.Note.Substring(0, rstQuestion.Note.IndexOf("</"));
+                        else
+                           rstQuestion.Note = "";
                      }
                   }
                }
@@ -509,13 +516,14 @@ namespace UniExpQuestionnaire
          int i;
          try
          {
-            // The file is overwritten, not appended. If an exception is thrown before Close, the
-            // writer is not closed here.
-            StreamWriter SW = new StreamWriter(QuestionnaireFileName, false, Encoding.UTF8);
+            // The file is overwritten, not appended. The using block closes the writer even when
+            // an exception is thrown.
+            using (StreamWriter SW = new StreamWriter(QuestionnaireFileName, false, Encoding.UTF8))
+            {
 
             SW.WriteLine("<?xml version=\"1.0\" encoding=\"UTF-8\"?>");
-            // Values are written as they are, with no escaping, so a quote in a name, or "</",
-            // "//" or '&' in a text, will not read back the same through ReadQuestionnaire.
+            // Values are written as they are, with no escaping, so a quote in a name, or "</" in a
+            // text, will not read back the same through ReadQuestionnaire.
             SW.WriteLine("<Questionnaire Name=\"" + Name + "\">");
             if (!String.IsNullOrEmpty(Description))
                SW.WriteLine("\t<Description>" + Description + "</Description>");
@@ -562,10 +570,10 @@ namespace UniExpQuestionnaire
                            SW.WriteLine("\t\t<ScaleLabels>" + Questions[i].ScaleLabels + "</ScaleLabels>");
                         if (Questions[i].ScalePointNumber != 0)
                            SW.WriteLine("\t\t<ScalePointNumber>" + Questions[i].ScalePointNumber.ToString() + "</ScalePointNumber>");
-                        // A start point of 0 is not written, so on reading it comes back as the
-                        // field default of 1. Any other value, including 1, is written and read
-                        // back as is.
-                        if (Questions[i].ScaleStartPoint != 0)
+                        // A start point of 1 is not written, since reading gives the field default
+                        // of 1 when the tag is missing. Any other value, 0 included, is written and
+                        // read back as is.
+                        if (Questions[i].ScaleStartPoint != 1)
                            SW.WriteLine("\t\t<ScaleStartPoint>" + Questions[i].ScaleStartPoint.ToString() + "</ScaleStartPoint>");
                         break;
                   }
@@ -577,8 +585,6 @@ namespace UniExpQuestionnaire
                   // also 0.
                   if (Questions[i].Score != 0)
                      SW.WriteLine("\t\t<Score>" + Questions[i].Score.ToString() + "</Score>");
-                  // The question Note is written here, but the question reader has no <Note>
-                  // branch, so it is not read back.
                   if (!String.IsNullOrEmpty(Questions[i].Note))
                      SW.WriteLine("\t\t<Note>" + Questions[i].Note + "</Note>");
                   SW.WriteLine("\t</Question>");
@@ -590,6 +596,7 @@ namespace UniExpQuestionnaire
             // reported.
             SW.Flush();
             SW.Close();
+            }
          }
          catch (Exception rstException)
          {

@@ -104,6 +104,13 @@ namespace UniExp.Tests
 
             Assert.Equal("PlayVideo", Intro.Type);
             Assert.Equal("PlayVideo#Source:ExpIntrod.mp4;Loop:Yes", Edited(Intro));
+
+            // Without any independent variable the sessions are made, with no conditions.
+            Exp.IVSettings.Clear();
+            UI.WhenOpen("MessageBoxForm", f => f.DialogResult = DialogResult.Yes);
+            Exp.GenerateExpFromSettings();
+            Assert.Equal(4, Exp.Sessions.Count);
+            Assert.Empty(Exp.Sessions[3].Conditions);
         }
 
         [Fact]

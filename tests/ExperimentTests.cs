@@ -10,7 +10,7 @@ namespace UniExp.Tests
     {
         private static string Describe(UniExpExperiment Exp)
         {
-            List<string> Lines = new List<string> { Exp.Name + "|" + Exp.Description };
+            List<string> Lines = new List<string> { Exp.Name + "|" + Exp.Description + "|" + Exp.SettingText };
             System.Func<UniExpAction, string> Action = a => a.ID + "|" + a.Name + "|" + a.Command + "|" + a.Type + "|" + a.Description + "|" + a.Performer + "|" + a.StartCondition + "|" + a.WaitForExit;
             foreach (UniExpSession s in Exp.Sessions)
             {
@@ -20,7 +20,7 @@ namespace UniExp.Tests
                 Lines.AddRange(s.AfterActions.Select(a => "After " + Action(a)));
                 foreach (UniExpCondition c in s.Conditions)
                 {
-                    Lines.Add("Condition " + c.ID + "|" + c.Name + "|" + c.TrialNum + "|" + string.Join(",", c.Settings.Select(p => p.Key + "=" + p.Value)));
+                    Lines.Add("Condition " + c.ID + "|" + c.Name + "|" + c.TrialNum + "|" + c.Description + "|" + c.TimeLimitPerTrial + "|" + string.Join(",", c.Settings.Select(p => p.Key + "=" + p.Value)));
                     Lines.AddRange(c.Actions.Select(a => "Condition action " + Action(a)));
                 }
             }
@@ -33,9 +33,13 @@ namespace UniExp.Tests
             UniExpExperiment Exp = new UniExpExperiment();
             Assert.True(Exp.ReadExperiment(UI.DataFile("demo.exp.xml")));
             string First = Describe(Exp);
+            Assert.StartsWith("Demo|Demo experiment, see http://lab.example/demo|Speed:2\n", First);
             Assert.Contains("Before 1.2|Ready|SetCountdown#TimeAmount:1|SetCountdown|Read this first|Participant||False", First);
             Assert.Contains("After 1.3|Rest|Delay#Duration:1|SimpleCommand||Participant|Go:Yes|False", First);
-            Assert.Contains("Condition 1|Easy|2|Level=1", First);
+            Assert.Contains("Condition 1|Easy|2|Warm up|30|Level=1", First);
+            // The second session copies the first, with Level renamed in its condition's settings.
+            Assert.Contains("Session 2|Again|-1\nAction 1.1|Welcome|", First);
+            Assert.Contains("Condition 1|Easy|2|Warm up|30|Load=1", First);
             Assert.Contains("Condition action 1.1.1|Hello|DisplayTextMessage#Text:Hello;Duration:0.5|DisplayTextMessage||Participant||True", First);
 
             string Saved = Path.GetTempFileName();
@@ -43,6 +47,9 @@ namespace UniExp.Tests
             UniExpExperiment Again = new UniExpExperiment();
             Assert.True(Again.ReadExperiment(Saved));
             Assert.Equal(First, Describe(Again));
+            // Read again into the same object, nothing is added twice.
+            Assert.True(Exp.ReadExperiment(Saved));
+            Assert.Equal(First, Describe(Exp));
             File.Delete(Saved);
         }
 
@@ -105,13 +112,14 @@ namespace UniExp.Tests
         public void ParticipantFileSortsColumnsIntoSettings()
         {
             string FileName = Path.GetTempFileName();
-            File.WriteAllLines(FileName, new[] { "// participants", "ParticipantID;Group;WithinLoad;ExpSequence", "P01; A;Low;2,1", "P02;B;High;1,2" });
+            File.WriteAllLines(FileName, new[] { "// participants", "ParticipantID;Group;WithinLoad;ExpSequence", "P01; A;Low;2,1", "P02;B;High;1,2", "P03;C;Low;1,2;" });
             UniExpParticipants Participants = new UniExpParticipants();
             Assert.True(Participants.ReadParticipants(FileName));
-            Assert.Equal(new[] { "P01", "P02" }, Participants.IDs);
+            Assert.Equal(new[] { "P01", "P02", "P03" }, Participants.IDs);
             Assert.Equal("A", Participants.ParticipantList[0].BetweenSubjectsSettings["Group"]);
             Assert.Equal("High", Participants.ParticipantList[1].WithinSubjectsSettings["WithinLoad"]);
             Assert.Equal("2,1", Participants.ParticipantList[0].ExpSequence);
+            Assert.Equal("1,2", Participants.ParticipantList[2].ExpSequence);
 
             File.WriteAllLines(FileName, new[] { "ParticipantID;Group" });
             Assert.False(Participants.ReadParticipants(FileName));

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Net;
@@ -118,6 +119,68 @@ namespace UniExp.Tests
             {
                 Second.Close();
             }
+
+            // A run window with no script goes at once, and frees the port too.
+            ProcessChartForm Empty = new ProcessChartForm();
+            Empty.Show();
+            Assert.True(Empty.IsDisposed);
+            UniExpNetwork.Listen(new IPEndPoint(IPAddress.Loopback, Empty.netw.Config.MasterPort)).Close();
+        }
+
+        [Fact]
+        public void PauseAndResumeStayInTheSession()
+        {
+            ProcessChartForm Run = new ProcessChartForm();
+            Run.ExpFileName = CopyScript("demo.exp.xml");
+            Run.Show();
+            try
+            {
+                System.Func<string> Session = () => Run.Controls.Find("label_SessionID", true)[0].Text;
+                Run.btn_Start_Pause.PerformClick();
+                Assert.Equal("1", Session());
+                Run.btn_Start_Pause.PerformClick();
+                Run.btn_Start_Pause.PerformClick();
+                Assert.Equal("1", Session());
+                Assert.True(Run.btn_StartSession.Enabled);
+
+                // Once the last session has ended, a resume leaves the session buttons off.
+                Run.btn_EndSession.PerformClick();
+                Assert.Equal("2", Session());
+                Run.btn_EndSession.PerformClick();
+                Run.btn_Start_Pause.PerformClick();
+                Run.btn_Start_Pause.PerformClick();
+                Assert.False(Run.btn_StartSession.Enabled);
+                Assert.False(Run.btn_EndSession.Enabled);
+            }
+            finally
+            {
+                Run.Close();
+            }
+        }
+}
+
+    public class ProcessTests
+    {
+        [Fact]
+        public void SessionRunsWithoutANetworkAndWithEmptyConditions()
+        {
+            List<string> Log = new List<string>();
+            UniExpProcess.UniExpProcess Proc = new UniExpProcess.UniExpProcess();
+            Proc.Experiment = new UniExpExperiment();
+            Proc.GlobalVariables = new Dictionary<string, string>();
+            Proc.WriteLog = Txt => Log.Add(Txt);
+            Proc.ShowStatus = Txt => { };
+            Proc.UpdateCondition = () => { };
+            UniExpSession Session = new UniExpSession { ID = "1" };
+            Session.Actions.Add(new UniExpAction { ID = "1.1", Name = "Go", Command = "ReleaseEvent#Content:[FOR_ALL][]SetVariable#Go:Yes" });
+            Session.Conditions.Add(new UniExpCondition { ID = "1", TrialNum = 2 });
+            Proc.Experiment.Sessions.Add(Session);
+            Proc.CurrentSession = Session;
+
+            Proc.ProcessSession(0);
+
+            Assert.Contains(Log, Txt => Txt.Contains("Action 1.1(Go) is finished"));
+            Assert.Equal(2, Log.Count(Txt => Txt.StartsWith("<TrialTime>")));
         }
 }
 }

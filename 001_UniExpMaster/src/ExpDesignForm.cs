@@ -373,9 +373,9 @@ namespace UniExpMaster
 
         private void treeview_ExpProcedure_DrawNode(object sender, DrawTreeNodeEventArgs e)
         {
-            // Only a state of exactly Selected gets the dark fill. Selected combined with other
-            // flags, such as Focused, falls back to default drawing.
-            if (e.State == TreeNodeStates.Selected)
+            // A selected node gets the dark fill, whether or not it also has other flags such as
+            // Focused.
+            if ((e.State & TreeNodeStates.Selected) != 0)
             {
                 e.Graphics.FillRectangle(System.Drawing.Brushes.DarkBlue, e.Node.Bounds);
                 TextRenderer.DrawText(e.Graphics, e.Node.Text, e.Node.TreeView.Font,

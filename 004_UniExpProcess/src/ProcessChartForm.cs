@@ -308,6 +308,8 @@ namespace UniExpProcess
                     LogTxt = Experiment.ExpDateTime.ToString(DateTimeFormat) + " at "
                         + ClientName + "\tExperiment " + Experiment.Name + " is started for Participant #"
                         + comboBox_ParticipantID.Text + ":" + txt_ParticipantName.Text;
+                    // Only a start moves to the first session; a resume stays in the current one.
+                    ShowNextSession();
                 }
                 else
                 {
@@ -325,9 +327,10 @@ namespace UniExpProcess
                 }
 
                 proc.Experiment.ExpElapsedTime = 0;
-                ShowNextSession();
-                btn_StartSession.Enabled = true;
-                btn_EndSession.Enabled = true;
+                // The session buttons come back only while a session is left to run: none is
+                // when the script has no session or the last one has ended.
+                btn_StartSession.Enabled = proc.CurrentSession != null && !proc.CurrentSession.Ended;
+                btn_EndSession.Enabled = btn_StartSession.Enabled;
             }
             else
             {
@@ -466,7 +469,11 @@ namespace UniExpProcess
             }
             else
             {
+                // Nothing to run: the form and its network, started above, go, and nothing below
+                // may touch them.
+                netw.Stop();
                 this.Dispose();
+                return;
             }
 
 
@@ -628,9 +635,9 @@ namespace UniExpProcess
 
         private void treeview_ExpProcedure_DrawNode(object sender, DrawTreeNodeEventArgs e)
         {
-            // The tree uses OwnerDrawText. Selected nodes are painted dark blue with white text,
-            // and all others use default drawing.
-            if (e.State == TreeNodeStates.Selected)
+            // The tree uses OwnerDrawText. Selected nodes, focused or not, are painted dark blue
+            // with white text, and all others use default drawing.
+            if ((e.State & TreeNodeStates.Selected) != 0)
             {//custom draw
                 e.Graphics.FillRectangle(System.Drawing.Brushes.DarkBlue, e.Node.Bounds);
                 TextRenderer.DrawText(e.Graphics, e.Node.Text, e.Node.TreeView.Font, new System.Drawing.Rectangle(e.Node.Bounds.Left + 1, e.Node.Bounds.Top, e.Node.Bounds.Width, e.Node.Bounds.Height), Color.White);

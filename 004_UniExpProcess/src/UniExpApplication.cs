@@ -166,8 +166,10 @@ namespace UniExpProcess
         {
             try
             {
-                // With append set to false, an existing file is overwritten.
-                StreamWriter sw = new StreamWriter(AppFileName, false, System.Text.Encoding.UTF8);
+                // With append set to false, an existing file is overwritten. The using block
+                // closes the writer even when writing fails.
+                using (StreamWriter sw = new StreamWriter(AppFileName, false, System.Text.Encoding.UTF8))
+                {
                 sw.WriteLine("<?xml version=\"1.0\" encoding=\"UTF-8\"?>");
 
                 if (!String.IsNullOrEmpty(Name))
@@ -186,6 +188,7 @@ namespace UniExpProcess
                 }
                 sw.Flush();
                 sw.Close();
+                }
             }
             catch (Exception e)
             {

@@ -1171,12 +1171,13 @@ namespace UniExpProcess
         /// <returns>true is success, false if failed</returns>
         public Boolean ReadExperiment(String ExpFileName)
         {
-            // Only these three collections are emptied before reading. Name, SettingText,
-            // RelatedPairs, ParticipantNum and the other scalar fields keep their previous values
-            // unless the new script sets them again.
+            // These three collections and SettingText, which <Settings> lines append to, are
+            // emptied before reading. Name, RelatedPairs, ParticipantNum and the other scalar
+            // fields keep their previous values unless the new script sets them again.
             this.Sessions.Clear();
             this.IVSettings.Clear();
             this.Settings.Clear();
+            this.SettingText = "";
 
             // LineIndex counts every physical line read, including skipped notes and comment-block
             // lines, so the number shown on error matches the file.
@@ -1558,8 +1559,10 @@ namespace UniExpProcess
 
             try
             {
-                // The file is overwritten (append is false) in UTF-8, matching the reader.
-                strWriter = new StreamWriter(ExpFileName, false, Encoding.UTF8);
+                // The file is overwritten (append is false) in UTF-8, matching the reader. The
+                // using block closes it even when writing fails.
+                using (strWriter = new StreamWriter(ExpFileName, false, Encoding.UTF8))
+                {
 
                 strWriter.WriteLine("<?xml version=\"1.0\" encoding=\"UTF-8\"?>");
 
@@ -1751,6 +1754,12 @@ namespace UniExpProcess
                         else
                             strWriter.WriteLine("\t\t<ExperimentCondition ID=\"" + temp.ID + "\" TrialNum=\"" + temp.TrialNum.ToString() + "\" Name=\"" + temp.Name + "\">");
 
+                        if (!string.IsNullOrEmpty(temp.Description))
+                            strWriter.WriteLine("\t\t\t<Description>" + temp.Description + "</Description>");
+                        // A time limit of 0 is treated as unset and omitted, as for sessions.
+                        if (temp.TimeLimitPerTrial != 0)
+                            strWriter.WriteLine("\t\t\t<TimeLimitPerTrial>" + temp.TimeLimitPerTrial.ToString() + "</TimeLimitPerTrial>");
+
                         if (temp.Settings.Count != 0)
                         {
                             addSemicon = false;
@@ -1811,6 +1820,7 @@ namespace UniExpProcess
                 // returned.
                 strWriter.Flush();
                 strWriter.Close();
+                }
             }
             catch (Exception e)
             {
@@ -1880,6 +1890,8 @@ namespace UniExpProcess
                 action.Name = this.Sessions[i].Actions[j].Name;
                 action.Mark = this.Sessions[i].Actions[j].Mark;
                 action.Command = this.Sessions[i].Actions[j].Command;
+                action.Type = this.Sessions[i].Actions[j].Type;
+                action.Description = this.Sessions[i].Actions[j].Description;
 
                 action.Performer = this.Sessions[i].Actions[j].Performer;
                 action.StartCondition = this.Sessions[i].Actions[j].StartCondition;
@@ -1902,6 +1914,8 @@ namespace UniExpProcess
                 action.Name = this.Sessions[i].BeforeActions[j].Name;
                 action.Mark = this.Sessions[i].BeforeActions[j].Mark;
                 action.Command = this.Sessions[i].BeforeActions[j].Command;
+                action.Type = this.Sessions[i].BeforeActions[j].Type;
+                action.Description = this.Sessions[i].BeforeActions[j].Description;
 
                 action.Performer = this.Sessions[i].BeforeActions[j].Performer;
                 action.StartCondition = this.Sessions[i].BeforeActions[j].StartCondition;
@@ -1924,6 +1938,8 @@ namespace UniExpProcess
                 action.Name = this.Sessions[i].AfterActions[j].Name;
                 action.Mark = this.Sessions[i].AfterActions[j].Mark;
                 action.Command = this.Sessions[i].AfterActions[j].Command;
+                action.Type = this.Sessions[i].AfterActions[j].Type;
+                action.Description = this.Sessions[i].AfterActions[j].Description;
 
                 action.Performer = this.Sessions[i].AfterActions[j].Performer;
                 action.StartCondition = this.Sessions[i].AfterActions[j].StartCondition;
@@ -1962,6 +1978,8 @@ namespace UniExpProcess
                     action.Name = this.Sessions[i].Conditions[j].Actions[k].Name;
                     action.Mark = this.Sessions[i].Conditions[j].Actions[k].Mark;
                     action.Command = this.Sessions[i].Conditions[j].Actions[k].Command;
+                    action.Type = this.Sessions[i].Conditions[j].Actions[k].Type;
+                    action.Description = this.Sessions[i].Conditions[j].Actions[k].Description;
 
                     action.Performer = this.Sessions[i].Conditions[j].Actions[k].Performer;
                     action.StartCondition = this.Sessions[i].Conditions[j].Actions[k].StartCondition;
@@ -2255,7 +2273,14 @@ namespace UniExpProcess
                     if (!string.IsNullOrEmpty(TargetSession.Conditions[i].SettingText))
                     {
                         if (TargetSession.Conditions[i].SettingText.Contains(Key))
+                        {
                             TargetSession.Conditions[i].SettingText = TargetSession.Conditions[i].SettingText.Replace(Key, Value);
+
+                            // As for the session, the settings dictionary, which is what gets
+                            // saved, is re-parsed from the new text.
+                            TargetSession.Conditions[i].Settings.Clear();
+                            this.MyTools.GetPairs(TargetSession.Conditions[i].Settings, TargetSession.Conditions[i].SettingText);
+                        }
                     }
 
                     for (int j = 0; j < TargetSession.Conditions[i].Actions.Count; j++)
@@ -2634,6 +2659,10 @@ namespace UniExpProcess
             // call reached through skipped between-subjects variables at the start.
             if (string.IsNullOrEmpty(PreNames))
                 this.WithinSubjectsConditionNum = 1;
+
+            // With no independent variable there is no condition to generate.
+            if (IVSettings.Count == 0)
+                return;
 
             //所有组间自变量忽略
             if (IVSettings[IV_ID].IfBetweenSubjects && IV_ID != IVSettings.Count - 1)

@@ -84,13 +84,14 @@ namespace UniExpProcess
                 return false;
 
             // Column j of each row is read by the header name at position j, so the two must stay
-            // aligned.
+            // aligned. Fields past the header's last column, such as the empty one after a
+            // trailing ';', have no name and are left out.
             string[] Settings = ParticipantTextList[0].Split('\t');
             for (int i = 1; i < ParticipantTextList.Count; i++)
             {
                 UniExpParticipant P = new UniExpParticipant();
                 string[] Values = ParticipantTextList[i].Split('\t');
-                for (int j = 0; j < Values.Length; j++)
+                for (int j = 0; j < Values.Length && j < Settings.Length; j++)
                 {
                     // Columns are sorted by name. ParticipantID and ExpSequence are exact names,
                     // headers starting with "Within" are within-subject settings, and any other

@@ -191,10 +191,9 @@ namespace UniExpProcess
                         TraceText += "Condition:" + i.ToString() + ";";
                     }
 
-                    // ParticipantExpSequence is read as 1-based condition numbers per slot, for
-                    // example "312" runs condition 3 first. Only the upper bound is checked, so a
-                    // digit 0 or a non-digit char gives a bad index. Convert.ToInt32 on a char
-                    // returns its char code.
+                    // ParticipantExpSequence holds 1-based condition numbers per slot, split from
+                    // the participant's ExpSequence: "3,1,2" runs condition 3 first. Only the upper
+                    // bound is checked, so a 0 gives a bad index.
                     if (Experiment.ParticipantExpSequence != null && Experiment.ParticipantExpSequence.Length > i && Convert.ToInt32(Experiment.ParticipantExpSequence[i]) <= CurrentSession.Conditions.Count)
                     {
                         CurrentCondition = CurrentSession.Conditions[Convert.ToInt32(Experiment.ParticipantExpSequence[i]) - 1];
@@ -357,9 +356,8 @@ namespace UniExpProcess
                                 
                                 //// Update the time of the end of the condition - Post-Condition Actions Exist ////
                                 DateTime EndTime = new DateTime();
-                                // Every path that sends actions for a trial adds one end time.
-                                // With no actions at all in any step, none is added and
-                                // EndTimes[j] below can go out of range.
+                                // Every trial adds one end time: the last step that sends
+                                // actions takes it, or the after step when none sends any.
                                 EndTime = DateTime.Now;
                                 CurrentCondition.EndTimes.Add(EndTime);
 
@@ -367,6 +365,12 @@ namespace UniExpProcess
                             }
                             else
                             {
+                                // With no actions at all in the trial, no step above took its end
+                                // time, so it is taken here.
+                                if (CurrentSession.BeforeActions.Count == 0 && CurrentCondition.Actions.Count == 0)
+                                {
+                                    CurrentCondition.EndTimes.Add(DateTime.Now);
+                                }
                                 return ProcessSession();
                             }
                         }
@@ -433,9 +437,8 @@ namespace UniExpProcess
 
                     TempAction.EndTime = DateTime.Now;
 
-                    // netw is used here without the null check made above, so a release action
-                    // with no network throws.
-                    string ActionTxt = TempAction.EndTime.ToString(DateTimeFormat) + " at " + netw.LocalClientName + "\tSession " + CurrentSession.ID + " Action " + TempAction.ID + "(" + TempAction.Name + ") is finished";
+                    // Without a network the text names no client.
+                    string ActionTxt = TempAction.EndTime.ToString(DateTimeFormat) + " at " + (netw != null ? netw.LocalClientName : "") + "\tSession " + CurrentSession.ID + " Action " + TempAction.ID + "(" + TempAction.Name + ") is finished";
                     ShowStatus(ActionTxt);
                     WriteLog(ActionTxt);
                     #endregion

@@ -100,8 +100,8 @@ namespace UniExp.Tests
             Events.netw.DisplayMsg = Msg => Shown.Add(Msg);
             Events.GlobalVariables = new Dictionary<string, string>();
 
-            // Delay without a Duration fails inside the action's own thread.
-            Events.CommandEventProcessing("[MASTER_EVENT][Participant]PerformAction#SessionID:9;ActionID:9.1;ActionMark:-1;ActionName:Bad;ActionCommand:Delay#Wait:3;WaitForExit:No");
+            // A Duration that is not a number fails inside the action's own thread.
+            Events.CommandEventProcessing("[MASTER_EVENT][Participant]PerformAction#SessionID:9;ActionID:9.1;ActionMark:-1;ActionName:Bad;ActionCommand:Delay#Duration:abc;WaitForExit:No");
             string Error;
             Assert.True(Shown.TryTake(out Error, 10000));
             Assert.Contains("ActionName:Bad", Error);

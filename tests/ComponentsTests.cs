@@ -63,6 +63,27 @@ namespace UniExp.Tests
         }
 
         [Fact]
+        public void DelayWithoutDurationEndsAtOnce()
+        {
+            Assert.Equal("", Components.PerformAction("ActionID:15;ActionCommand:Delay"));
+            Assert.NotNull(Master.WaitFor("finished action"));
+        }
+
+        [Fact]
+        public void RunProgramWaitsForTheProgramWithItsArgument()
+        {
+            // A program whose argument also appears in its own path.
+            string Folder = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "uniexp-" + Guid.NewGuid().ToString("N"));
+            System.IO.Directory.CreateDirectory(Folder);
+            string Program = System.IO.Path.Combine(Folder, "tool.exe");
+            System.IO.File.WriteAllText(Program, "#!/bin/sh\nsleep 1\necho \"$1\" > \"$(dirname \"$0\")/out.txt\"\n");
+            System.Diagnostics.Process.Start("chmod", "+x " + Program).WaitForExit();
+
+            Components.PerformAction("ActionID:17;ActionCommand:RunProgram;WaitForExit:Yes;Source:" + Program + " tool");
+            Assert.Equal("tool", System.IO.File.ReadAllText(System.IO.Path.Combine(Folder, "out.txt")).Trim());
+        }
+
+        [Fact]
         public void StopAllClosesAnOpenWindow()
         {
             Thread Stopper = new Thread(() => { Thread.Sleep(500); GlobalVariables["StopAll"] = "Yes"; });

@@ -112,16 +112,18 @@ namespace UniExpComponents
                 string[] ColorArgbStrings = ActionParams["FontColor"].Split(',');
                 // A FontColor without exactly four parts ends Init here, so no sound, Duration,
                 // Position or Flash is set up. The parts are A,R,G,B; "255,255,0,0" is opaque red.
-                if (ColorArgbStrings.Length != 4) { return; }
+                if (ColorArgbStrings.Length != 4) { ResumeLayout(); return; }
                 label_Alarm.ForeColor = Color.FromArgb(Convert.ToInt32(ColorArgbStrings[0]), Convert.ToInt32(ColorArgbStrings[1]), Convert.ToInt32(ColorArgbStrings[2]), Convert.ToInt32(ColorArgbStrings[3]));
             }
 
             // This leaves a 10 px margin on each side and a 5 px margin above and below the label.
-            Width = label_Alarm.Width + 20; Height = label_Alarm.Height + 10; //in case the message is too large for the screen.
+            // Without Text the form keeps the zero size that hides it.
+            if (ActionParams.ContainsKey("Text"))
+            { Width = label_Alarm.Width + 20; Height = label_Alarm.Height + 10; } //in case the message is too large for the screen.
             label_Alarm.Left = 10; label_Alarm.Top = 5;
 
             // Without Source, Init stops here and none of the settings below apply.
-            if (!ActionParams.ContainsKey("Source")) { return; }
+            if (!ActionParams.ContainsKey("Source")) { ResumeLayout(); return; }
             mediaPlayer_Auditory.URL = ActionParams["Source"];
 
             if (ActionParams.ContainsKey("Loop") && ActionParams["Loop"] == "Yes")
@@ -151,7 +153,7 @@ namespace UniExpComponents
                 if (ActionParams.ContainsKey("FlashColor"))
                 {
                     string[] ColorArgbStrings = ActionParams["FlashColor"].Split(',');
-                    if (ColorArgbStrings.Length != 4) { return; }
+                    if (ColorArgbStrings.Length != 4) { ResumeLayout(); return; }
                     FlashColor = Color.FromArgb(Convert.ToInt32(ColorArgbStrings[0]), Convert.ToInt32(ColorArgbStrings[1]), Convert.ToInt32(ColorArgbStrings[2]), Convert.ToInt32(ColorArgbStrings[3]));
                 }
 

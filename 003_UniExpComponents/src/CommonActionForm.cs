@@ -158,6 +158,7 @@ namespace UniExpComponents
                 {
                     if(!ActionParams.ContainsKey("Text"))
                     {
+                        this.ResumeLayout();
                         return;
                     }
 
@@ -190,6 +191,7 @@ namespace UniExpComponents
                         string[] FontColorArray = FontColorStr.Split(new char[] { ',' });
                         if (FontColorArray.Length != 4)
                         {
+                            this.ResumeLayout();
                             return;
                         }
                         label_MsgTxt.ForeColor = Color.FromArgb(Convert.ToInt32(FontColorArray[0]), Convert.ToInt32(FontColorArray[1]), Convert.ToInt32(FontColorArray[2]), Convert.ToInt32(FontColorArray[3]));
@@ -246,6 +248,7 @@ namespace UniExpComponents
                             string[] FlashColorArray = FlashColorStr.Split(new char[] { ',' });
                             if (FlashColorArray.Length != 4)
                             {
+                                this.ResumeLayout();
                                 return;
                             }
                             FlashColor = Color.FromArgb(Convert.ToInt32(FlashColorArray[0]), Convert.ToInt32(FlashColorArray[1]), Convert.ToInt32(FlashColorArray[2]), Convert.ToInt32(FlashColorArray[3]));
@@ -288,11 +291,12 @@ namespace UniExpComponents
                 {
                     if (!ActionParams.ContainsKey("Source"))
                     {
+                        this.ResumeLayout();
                         return;
                     }
 
                     // Image.FromFile keeps the file locked while the Image is alive, and throws if
-                    // the path does not exist.
+                    // the path does not exist. RemoveGeneratedControls disposes it.
                     Image DisplayImage = Image.FromFile(ActionParams["Source"]);
 
                     PictureBox PicDisplayer = new PictureBox();
@@ -365,6 +369,7 @@ namespace UniExpComponents
                 {
                     if (!ActionParams.ContainsKey("Source"))
                     {
+                        this.ResumeLayout();
                         return;
                     }
 
@@ -454,6 +459,7 @@ namespace UniExpComponents
 
                     if(!ActionParams.ContainsKey("TimeAmount"))
                     {
+                        this.ResumeLayout();
                         return;
                     }
                     try
@@ -492,6 +498,7 @@ namespace UniExpComponents
                         string[] FontColorArray = FontColorStr.Split(new char[] { ',' });
                         if (FontColorArray.Length != 4)
                         {
+                            this.ResumeLayout();
                             return;
                         }
                         label_Description.ForeColor = Color.FromArgb(Convert.ToInt32(FontColorArray[0]), Convert.ToInt32(FontColorArray[1]), Convert.ToInt32(FontColorArray[2]), Convert.ToInt32(FontColorArray[3]));
@@ -528,6 +535,7 @@ namespace UniExpComponents
                         string[] ActualTimeColorArray = ActualTimeColorStr.Split(new char[] { ',' });
                         if (ActualTimeColorArray.Length != 4)
                         {
+                            this.ResumeLayout();
                             return;
                         }
                         label_MsgTxt.ForeColor = Color.FromArgb(Convert.ToInt32(ActualTimeColorArray[0]), Convert.ToInt32(ActualTimeColorArray[1]), Convert.ToInt32(ActualTimeColorArray[2]), Convert.ToInt32(ActualTimeColorArray[3]));
@@ -767,6 +775,13 @@ namespace UniExpComponents
             {
                 if (this.Controls[i].Name.Contains("generated_"))
                 {
+                    // A picture's image keeps its file locked until it is disposed itself.
+                    if (this.Controls[i] is PictureBox)
+                    {
+                        Image DisplayedImage = ((PictureBox)this.Controls[i]).Image;
+                        ((PictureBox)this.Controls[i]).Image = null;
+                        DisplayedImage.Dispose();
+                    }
                     if(this.Controls[i].Name.Contains("generated_MediaPlayer"))
                     {
                         AxWMPLib.AxWindowsMediaPlayer MediaController = (AxWMPLib.AxWindowsMediaPlayer)this.Controls[i];

@@ -97,8 +97,8 @@ namespace UniExpComponents
                     {
                         // Duration is in seconds, so "1.5" sleeps 1500 ms on this thread.
                         Thread.Sleep((int)(Convert.ToDouble(ActionParams["Duration"]) * 1000));
+                        Result = "Delayed by " + ActionParams["Duration"];
                     }
-                    Result = "Delayed by " + ActionParams["Duration"];
                     break;
                 case "LaunchQuestionnaire":
                     if (!ActionParams.ContainsKey("Source"))
@@ -180,14 +180,15 @@ namespace UniExpComponents
                             string ExeName = ActionParams["Source"];
                             // Collapsing spaces lets the first "exe " split name from arguments.
                             // For example, "tool.exe   -a b" gives ExeName "tool.exe" and
-                            // Arguments "-a b". The match is case-sensitive, so ".EXE " is not
-                            // split.
+                            // Arguments "-a b"; the name is everything up to that "exe", even when
+                            // the arguments' text also occurs in the path. The match is
+                            // case-sensitive, so ".EXE " is not split.
                             while (ExeName.Contains("  ")) { ExeName = ExeName.Replace("  ", " "); } //Replace multiple spaces with single space
                             string Arguments = "";
                             if (ExeName.Contains("exe "))
                             {
                                 Arguments = ExeName.Substring(ExeName.IndexOf("exe ") + "exe ".Length);
-                                ExeName = ExeName.Substring(0, ExeName.IndexOf(Arguments));
+                                ExeName = ExeName.Substring(0, ExeName.IndexOf("exe ") + "exe".Length);
                             }
                             ExeName = ExeName.Trim();
 
@@ -211,6 +212,7 @@ namespace UniExpComponents
                                 // This blocks until the program exits, so the action's duration
                                 // covers the program's whole run.
                                 ExeProcess.WaitForExit();
+                                ExeProcess.Dispose();
                             }
                         }
                         catch (ArgumentException e)
@@ -225,7 +227,9 @@ namespace UniExpComponents
                             // Without WaitForExit the whole Source string is passed as the file
                             // name, with no argument split, and the action ends as soon as the
                             // start call returns.
-                            Process.Start(ActionParams["Source"]);
+                            Process ExeProcess = Process.Start(ActionParams["Source"]);
+                            if (ExeProcess != null)
+                                ExeProcess.Dispose();
                         }
                         catch (System.ComponentModel.Win32Exception e)
                         {

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Concurrent;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 using System.Windows.Forms;
 using UniExpCommon;
@@ -52,6 +53,17 @@ namespace UniExp.Tests
             Sender.netw.SendMessage("[NPP_PROCESS_DATA]SetVariable#Switch:False");
             Assert.True(UI.WaitUntil(() => !((CheckBox)Client.Controls.Find("checkboxSwitch", true)[0]).Checked));
             Assert.Equal("290", Shown("txtTemperature"));
+
+            // The numbers keep their decimal point where the client's regional settings use a
+            // comma, here for the threads its network starts.
+            CultureInfo Before = CultureInfo.CurrentCulture;
+            Client.netw.Stop();
+            CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+            Client.netw.Start();
+            CultureInfo.CurrentCulture = Before;
+            Sender.netw.SendMessage("[NPP_PROCESS_DATA]SetVariable#Pressure:15.5;Temperature:290.5");
+            Assert.True(UI.WaitUntil(() => Shown("txtTemperature") == "290,5"));
+            Assert.Equal("15,5", Shown("txtPressure"));
         }
 
         [Fact]

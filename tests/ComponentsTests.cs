@@ -63,6 +63,24 @@ namespace UniExp.Tests
         }
 
         [Fact]
+        public void DurationsTakeADecimalPointWhateverTheRegionalSettings()
+        {
+            System.Globalization.CultureInfo Before = System.Globalization.CultureInfo.CurrentCulture;
+            System.Globalization.CultureInfo.CurrentCulture = new System.Globalization.CultureInfo("de-DE");
+            try
+            {
+                DateTime Start = DateTime.Now;
+                Assert.Equal("Delayed by 0.5", Components.PerformAction("ActionID:16;ActionCommand:Delay;Duration:0.5"));
+                Assert.Equal("OutOfTime", Components.PerformAction("ActionID:16;ActionCommand:DisplayTextMessage;Text:Hi;Duration:0.5"));
+                Assert.InRange((DateTime.Now - Start).TotalSeconds, 0.9, 4);
+            }
+            finally
+            {
+                System.Globalization.CultureInfo.CurrentCulture = Before;
+            }
+        }
+
+        [Fact]
         public void DelayWithoutDurationEndsAtOnce()
         {
             Assert.Equal("", Components.PerformAction("ActionID:15;ActionCommand:Delay"));

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Windows.Forms;
 
 namespace UniExpClient
@@ -90,14 +91,16 @@ namespace UniExpClient
                     Dictionary<string, string> MsgDic = new Dictionary<string, string>();
                     MyTools.GetVariables(MsgDic, ContentTxt);
 
+                    // Numbers come with a '.' decimal point, whatever this machine's regional
+                    // settings are.
                     if (MsgDic.ContainsKey("Pressure"))
                     {
-                        ProcessData.Pressure = Convert.ToDouble(MsgDic["Pressure"]);
+                        ProcessData.Pressure = Convert.ToDouble(MsgDic["Pressure"], CultureInfo.InvariantCulture);
                     }
 
                     if (MsgDic.ContainsKey("Temperature"))
                     {
-                        ProcessData.Temperature = Convert.ToDouble(MsgDic["Temperature"]);
+                        ProcessData.Temperature = Convert.ToDouble(MsgDic["Temperature"], CultureInfo.InvariantCulture);
                     }
 
                     if (MsgDic.ContainsKey("Switch"))

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Windows.Forms;
 using System.Drawing;
+using System.Globalization;
 
 namespace UniExpComponents
 {
@@ -91,7 +92,7 @@ namespace UniExpComponents
             {
                 // Seconds to milliseconds, so "0.5" gives 500. One timer drives alarm checks,
                 // flashing and Duration counting.
-                timer_Alarm.Interval = (int)(float.Parse(ActionParams["AlarmInterval"]) * 1000);
+                timer_Alarm.Interval = (int)(float.Parse(ActionParams["AlarmInterval"], CultureInfo.InvariantCulture) * 1000);
             }
 
             if (ActionParams.ContainsKey("ActionName")) { Text = ActionParams["ActionName"]; }
@@ -139,7 +140,7 @@ namespace UniExpComponents
             if (AlarmConditions.Count == 0) //no condition for timely play, play once first
             { mediaPlayer_Auditory.Ctlcontrols.play(); }
 
-            if (ActionParams.ContainsKey("Duration")) { TimeLimit = Convert.ToDouble(ActionParams["Duration"]); }
+            if (ActionParams.ContainsKey("Duration")) { TimeLimit = Convert.ToDouble(ActionParams["Duration"], CultureInfo.InvariantCulture); }
 
             if (ActionParams.ContainsKey("Position"))
             {
@@ -161,7 +162,7 @@ namespace UniExpComponents
                 {
                     // FlashInterval replaces AlarmInterval. It also changes the step counted
                     // toward Duration.
-                    timer_Alarm.Interval = (int)(float.Parse(ActionParams["FlashInterval"]) * 1000);
+                    timer_Alarm.Interval = (int)(float.Parse(ActionParams["FlashInterval"], CultureInfo.InvariantCulture) * 1000);
                 }
             }
 

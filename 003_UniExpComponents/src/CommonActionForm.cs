@@ -141,7 +141,7 @@ namespace UniExpComponents
 
             if (ActionParams.ContainsKey("Duration"))
             {
-                TimeLimit = Convert.ToDouble(ActionParams["Duration"]);
+                TimeLimit = Convert.ToDouble(ActionParams["Duration"], CultureInfo.InvariantCulture);
                 timer_Duration.Enabled = true;
             }
 
@@ -257,7 +257,7 @@ namespace UniExpComponents
                         {
                             // FlashInterval is given in seconds, so "0.5" becomes 500 ms. Each
                             // tick swaps the colour, so one full flash cycle takes two intervals.
-                            timer_Alarm.Interval = (int)(float.Parse(ActionParams["FlashInterval"]) * 1000);
+                            timer_Alarm.Interval = (int)(float.Parse(ActionParams["FlashInterval"], CultureInfo.InvariantCulture) * 1000);
                         }
                         timer_Alarm.Enabled = true;
                     }
@@ -465,9 +465,9 @@ namespace UniExpComponents
                     try
                     {
                         // TimeAmount is in seconds, the same unit as ElapsedTime. It is parsed
-                        // with the current culture, and a bad value reports an error and closes
-                        // the form.
-                        TimeLimit = Convert.ToDouble(ActionParams["TimeAmount"]);
+                        // with '.' as the decimal point, and a bad value reports an error and
+                        // closes the form.
+                        TimeLimit = Convert.ToDouble(ActionParams["TimeAmount"], CultureInfo.InvariantCulture);
                     }
                     catch (Exception e)
                     {

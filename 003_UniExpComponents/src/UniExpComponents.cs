@@ -4,6 +4,7 @@ using System.Windows.Forms;
 using System.IO;
 using System.Diagnostics;
 using System.Threading;
+using System.Globalization;
 
 using UniExpTools;
 using UniExpCommon;
@@ -96,7 +97,7 @@ namespace UniExpComponents
                     if (ActionParams.ContainsKey("Duration"))
                     {
                         // Duration is in seconds, so "1.5" sleeps 1500 ms on this thread.
-                        Thread.Sleep((int)(Convert.ToDouble(ActionParams["Duration"]) * 1000));
+                        Thread.Sleep((int)(Convert.ToDouble(ActionParams["Duration"], CultureInfo.InvariantCulture) * 1000));
                         Result = "Delayed by " + ActionParams["Duration"];
                     }
                     break;
@@ -329,7 +330,7 @@ namespace UniExpComponents
                 if (key == "WaitForTime")
                 {
                     // WaitForTime is in seconds: "2" sleeps 2000 ms.
-                    Thread.Sleep((int)(Convert.ToDouble(ConditionParams[key]) * 1000));
+                    Thread.Sleep((int)(Convert.ToDouble(ConditionParams[key], CultureInfo.InvariantCulture) * 1000));
                     continue;
                 }
 
@@ -353,12 +354,12 @@ namespace UniExpComponents
                         cmpValue = cmpValue.Substring(1);
                         // Both sides are parsed on every poll, so a non-numeric variable or value
                         // throws here.
-                        while (Convert.ToDouble(GlobalVariables[key]) >= Convert.ToDouble(cmpValue)) // the ">" "<" can be used only for a number
+                        while (Convert.ToDouble(GlobalVariables[key], CultureInfo.InvariantCulture) >= Convert.ToDouble(cmpValue, CultureInfo.InvariantCulture)) // the ">" "<" can be used only for a number
                         { Thread.Sleep(100); }
                         break;
                     case ">":
                         cmpValue = cmpValue.Substring(1);
-                        while (Convert.ToDouble(GlobalVariables[key]) <= Convert.ToDouble(cmpValue)) // the ">" "<" can be used only for a number
+                        while (Convert.ToDouble(GlobalVariables[key], CultureInfo.InvariantCulture) <= Convert.ToDouble(cmpValue, CultureInfo.InvariantCulture)) // the ">" "<" can be used only for a number
                         { Thread.Sleep(100); }
                         break;
                     default://must add "=" or don't add at all

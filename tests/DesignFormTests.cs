@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
 using UniExpMaster;
@@ -45,14 +46,21 @@ namespace UniExp.Tests
                 // A name with no file yet opens the form empty, as New does.
                 Design.ExpFileName = System.IO.Path.Combine(System.IO.Path.GetTempPath(), Guid.NewGuid() + ".exp.xml");
                 Design.Show();
+                // Shown again when another platform file is chosen, only the new IVs remain.
+                Design.Application.IVs.Add("Old", "x,y");
+                Design.ShowAlternativeExpConditions();
+                Design.Application.IVs.Clear();
                 Design.Application.IVs.Add("Load", "Low,High");
                 Design.Application.IVs.Add("Group", "A,B,C");
                 Design.Application.IVs.Add("Noise", "On,Off");
                 Design.ShowAlternativeExpConditions();
+                Assert.Empty(Design.Controls.Find("CheckBox-Old-x", true));
                 foreach (string Box in new[] { "Load-Low", "Load-High", "Group-A", "Group-B", "Group-C", "Noise-On", "Noise-Off" })
                     ((CheckBox)Design.Controls.Find("CheckBox-" + Box, true)[0]).Checked = true;
                 ((ComboBox)Design.Controls.Find("ComboBox-Noise-ExpDesign", true)[0]).SelectedIndex = 1;
 
+                // Applied twice, the settings and numbers are the same as after one apply.
+                Call(Design, "btn_ApplyExpCond_Click", null, EventArgs.Empty);
                 Call(Design, "btn_ApplyExpCond_Click", null, EventArgs.Empty);
 
                 Assert.Equal(3, Design.Experiment.IVSettings.Count);
@@ -91,6 +99,12 @@ namespace UniExp.Tests
             string Welcome = Edited(Exp.Sessions[0].Actions[0]);
             Assert.Contains(";Text:Welcome", Welcome);
             Assert.DoesNotContain("Duration", Welcome);
+            // The response the command held is kept as the action's response.
+            Assert.Equal("Button:OK", Exp.Sessions[0].Actions[0].ResponseType);
+
+            // The font box holds the pairs the font button writes, and they are kept.
+            UniExpAction Styled = new UniExpAction { Type = "DisplayTextMessage", Command = "DisplayTextMessage#Text:Hi;FontName:Arial;FontSize:12;FontColor:255,255,0,0" };
+            Assert.EndsWith(";Text:Hi;FontName:Arial;FontSize:12;FontColor:255,255,0,0", Edited(Styled));
         }
 
         [Fact]
@@ -124,6 +138,25 @@ namespace UniExp.Tests
                 Call(Design, "NewParticipantFile", FileName);
                 Assert.Equal(FileName, Design.Controls.Find("textBox_ParticipantFile", true)[0].Text);
 
+                // Relative to the working folder only when inside it, not in a folder whose name
+                // starts with the same text.
+                string WorkingFolder = Environment.CurrentDirectory;
+                string Folder = Path.Combine(Path.GetTempPath(), "uniexp-" + Guid.NewGuid().ToString("N"));
+                Directory.CreateDirectory(Folder);
+                Directory.CreateDirectory(Folder + "2");
+                Environment.CurrentDirectory = Folder;
+                try
+                {
+                    Call(Design, "NewParticipantFile", Path.Combine(Folder, "in.sub.txt"));
+                    Assert.Equal(Path.Combine(".", "in.sub.txt"), Design.Controls.Find("textBox_ParticipantFile", true)[0].Text);
+                    Call(Design, "NewParticipantFile", Path.Combine(Folder + "2", "out.sub.txt"));
+                    Assert.Equal(Path.Combine(Folder + "2", "out.sub.txt"), Design.Controls.Find("textBox_ParticipantFile", true)[0].Text);
+                }
+                finally
+                {
+                    Environment.CurrentDirectory = WorkingFolder;
+                }
+
                 File.AppendAllText(FileName, "P01;B;2,1");
                 UniExpParticipants Participants = new UniExpParticipants();
                 Assert.True(Participants.ReadParticipants(FileName));
@@ -131,6 +164,68 @@ namespace UniExp.Tests
                 Assert.Single(Participants.ParticipantList[0].BetweenSubjectsSettings);
                 Assert.Equal("2,1", Participants.ParticipantList[0].ExpSequence);
                 File.Delete(FileName);
+            }
+        }
+
+        [Fact]
+        public void SaveWithAnEmptyTrialNumberKeepsTheExperimentsOwn()
+        {
+            using (ExpDesignForm Design = new ExpDesignForm())
+            {
+                Design.ExpFileName = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".exp.xml");
+                Design.Show();
+                Design.Controls.Find("textBox_ExpName", true)[0].Text = "Empty";
+                Design.Controls.Find("maskedTextBox_TrialNum", true)[0].Text = "";
+
+                Call(Design, "btn_SaveExp_Click", null, EventArgs.Empty);
+
+                Assert.Equal(1, Design.Experiment.TrialNumPerCondition);
+                Assert.Contains("<Experiment Name=\"Empty\">", File.ReadAllText(Design.ExpFileName));
+                File.Delete(Design.ExpFileName);
+            }
+        }
+
+        [Fact]
+        public void ApplicationEditorAddGivesAnExistingNameItsNewLevels()
+        {
+            string FileName = Path.GetTempFileName();
+            using (EditApplication Editor = new EditApplication(FileName))
+            {
+                Editor.Show();
+                foreach (string Levels in new[] { "Low,High", "Low,Mid,High" })
+                {
+                    Editor.Controls.Find("textBox_IV_Name", true)[0].Text = "Load";
+                    Editor.Controls.Find("textBox_IV_Levels", true)[0].Text = Levels;
+                    ((Button)Editor.Controls.Find("btn_Add", true)[0]).PerformClick();
+                }
+                ((Button)Editor.Controls.Find("btn_SaveApp", true)[0]).PerformClick();
+
+                Assert.Equal(new[] { "Load:Low,Mid,High" }, ((ListBox)Editor.Controls.Find("txtIVList", true)[0]).Items.Cast<string>());
+            }
+            UniExpApplication Saved = new UniExpApplication();
+            Assert.True(Saved.ReadApplication(FileName));
+            Assert.Equal("Low,Mid,High", Saved.IVs["Load"]);
+            File.Delete(FileName);
+        }
+
+        [Fact]
+        public void StartWindowReportsAMissingTransceiver()
+        {
+            string WorkingFolder = Environment.CurrentDirectory;
+            Environment.CurrentDirectory = Path.GetTempPath();
+            bool Warned = false;
+            UI.WhenOpen("MessageBoxForm", f => { Warned = true; f.Close(); });
+            try
+            {
+                using (UniExpMaster.UniExpMaster Start = new UniExpMaster.UniExpMaster())
+                {
+                    Start.Show();
+                    Assert.True(UI.WaitUntil(() => Warned));
+                }
+            }
+            finally
+            {
+                Environment.CurrentDirectory = WorkingFolder;
             }
         }
 }

@@ -228,8 +228,17 @@ namespace UniExpMaster
                         if(tmpDic.ContainsKey("Text"))
                         {textBox_Text.Text = tmpDic["Text"];}
 
-                        if(tmpDic.ContainsKey("FontAndColor"))
-                        {textBox_FontAndColor.Text = tmpDic["FontAndColor"];}
+                        // A response written inside the command shows in its box, so OK keeps it as
+                        // the action's own response.
+                        if(tmpDic.ContainsKey("ResponseType") && textBox_ResponseType.Text == "")
+                        {textBox_ResponseType.Text = tmpDic["ResponseType"];}
+
+                        if(tmpDic.ContainsKey("ResponseTips") && textBox_ResponseTips.Text == "")
+                        {textBox_ResponseTips.Text = tmpDic["ResponseTips"];}
+
+                        // The font box shows the three pairs the font button writes.
+                        if(tmpDic.ContainsKey("FontName") && tmpDic.ContainsKey("FontSize") && tmpDic.ContainsKey("FontColor"))
+                        {textBox_FontAndColor.Text = "FontName:" + tmpDic["FontName"] + ";FontSize:" + tmpDic["FontSize"] + ";FontColor:" + tmpDic["FontColor"];}
 
                         if (tmpDic.ContainsKey("Position") == true)
                         {
@@ -366,8 +375,8 @@ namespace UniExpMaster
                         if (textBox_FontAndColor.Enabled == true && textBox_FontAndColor.Text.Trim() != "")
                         {
                             // The font text is appended as it stands, with no key of its own. It
-                            // already holds a ";" between the font and the colour parts (see the
-                            // font button handler), so it adds two pieces to the command.
+                            // already holds the FontName, FontSize and FontColor pairs (see the
+                            // font button handler), so it adds three pieces to the command.
                             CurrentAction.Command = CurrentAction.Command + ";" + textBox_FontAndColor.Text.Trim();
                         }
 
@@ -447,20 +456,15 @@ namespace UniExpMaster
                     default:
                         return;
                 }
+                openFileDlg.RestoreDirectory = true;
                 DialogResult result = openFileDlg.ShowDialog();
                 if (result == DialogResult.OK)
                 {
-                    textBox_Source.Text = openFileDlg.FileName;
-                    
                     //替换掉不必要的地址
-                    string curPath = System.Environment.CurrentDirectory;
                     // A path under the current working directory is made relative: with the
-                    // directory C:\Exp, C:\Exp\media\a.wav becomes .\media\a.wav. Contains and
-                    // Replace are case-sensitive, so a path whose casing differs stays absolute.
-                    if(textBox_Source.Text.Contains(curPath))
-                    {
-                        textBox_Source.Text = textBox_Source.Text.Replace(curPath,".");
-                    }
+                    // directory C:\Exp, C:\Exp\media\a.wav becomes .\media\a.wav. The match is
+                    // case-sensitive, so a path whose casing differs stays absolute.
+                    textBox_Source.Text = ExpDesignForm.RelativeToWorkingDirectory(openFileDlg.FileName);
                 }
             }
 
@@ -476,8 +480,10 @@ namespace UniExpMaster
                 DialogResult result = DialogFont.ShowDialog();
                 if (result == DialogResult.OK)
                 {
-                    // The resulting text joins the font and the colour as two ";"-separated parts.
-                    textBox_FontAndColor.Text = DialogFont.Font.ToString() + ";" + DialogFont.Color.ToString();
+                    // The resulting text holds the pairs the action windows read: the font name,
+                    // a whole point size and the colour as A,R,G,B.
+                    textBox_FontAndColor.Text = "FontName:" + DialogFont.Font.Name + ";FontSize:" + (int)DialogFont.Font.SizeInPoints
+                        + ";FontColor:" + DialogFont.Color.A + "," + DialogFont.Color.R + "," + DialogFont.Color.G + "," + DialogFont.Color.B;
                 }
             }
 

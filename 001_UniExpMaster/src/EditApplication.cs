@@ -87,18 +87,19 @@ namespace UniExpMaster
             int i = 0;
             for (; i < txtIVList.Items.Count; i++)
             {
-                if (newIV == txtIVList.Items[i].ToString()) break;
+                if (txtIVList.Items[i].ToString().StartsWith(textBox_IV_Name.Text + ":")) break;
             }
             if (i == txtIVList.Items.Count)
             {
                 txtIVList.Items.Add(newIV);
             }
-            // The dictionary is keyed by name only, so an existing name keeps the levels it
-            // already has.
-            if (!CurrentApplication.IVs.ContainsKey(textBox_IV_Name.Text))
+            else
             {
-                CurrentApplication.IVs.Add(textBox_IV_Name.Text, textBox_IV_Levels.Text);
+                txtIVList.Items[i] = newIV;
             }
+            // The dictionary is keyed by name only: adding an existing name gives it the new
+            // levels, here as in the list.
+            CurrentApplication.IVs[textBox_IV_Name.Text] = textBox_IV_Levels.Text;
         }
 
         private void btn_Remove_Click(object sender, EventArgs e)
@@ -144,17 +145,13 @@ namespace UniExpMaster
             SaveFileDialog s = new SaveFileDialog();
             s.Filter = "实验平台说明文件|*.app.xml";
             s.Title = "保存实验平台说明文件";
+            s.RestoreDirectory = true;
             if (s.ShowDialog() == DialogResult.OK)
             {
-                AppFileName = s.FileName;
-                string CurrentPath = Environment.CurrentDirectory;
                 // Paths under the working directory are stored relatively. For example, with
                 // C:\Exp as the working directory, C:\Exp\apps\a.app.xml becomes .\apps\a.app.xml,
                 // which later saves resolve against the working directory.
-                if (AppFileName.Contains(CurrentPath))
-                {
-                    AppFileName = AppFileName.Replace(CurrentPath, ".");
-                }
+                AppFileName = ExpDesignForm.RelativeToWorkingDirectory(s.FileName);
 
                 // Copied here as well, since Save As can be clicked directly.
                 CurrentApplication.Name = textBox_ApplicationName.Text;
@@ -323,6 +320,7 @@ namespace UniExpMaster
             this.btn_Cancel.Size = new Size(70, 30);
             this.btn_Cancel.TabIndex = 38;
             this.btn_Cancel.Text = "取消";
+            this.btn_Cancel.DialogResult = DialogResult.Cancel;
             this.btn_Cancel.UseVisualStyleBackColor = true;
             // 
             // btn_SaveApp

@@ -63,7 +63,7 @@ namespace UniExpMaster
                 textBox_SettingText.Text = Experiment.SettingText;
 
                 maskedTextBox_TrialNum.Text = Experiment.TrialNumPerCondition.ToString();
-                comboBox_ParticipantNum.SelectedValue = Experiment.ParticipantNum;
+                comboBox_ParticipantNum.Text = Experiment.ParticipantNum.ToString();
 
                 // Conditions are shown only when the platform file is named and reads
                 // successfully.
@@ -99,6 +99,8 @@ namespace UniExpMaster
             {
                 return;
             }
+            // Controls from an earlier platform or participant file are replaced, not added to.
+            panel_ExpCond.Controls.Clear();
             int longknob = 12;
             int x;
             int y = 5;
@@ -150,7 +152,7 @@ namespace UniExpMaster
                 // labels.
                 LabelFactor2.Name = "Label-实验设计:";
                 LabelFactor2.Text = "实验设计:";
-                LabelFactor.TextAlign = System.Drawing.ContentAlignment.MiddleLeft;
+                LabelFactor2.TextAlign = System.Drawing.ContentAlignment.MiddleLeft;
                 LabelFactor2.AutoSize = true;
                 LabelFactor2.Location = new System.Drawing.Point(longknob + space_shortaxis, y + space_lonaxis);
                 panel_ExpCond.Controls.Add(LabelFactor2);
@@ -175,14 +177,17 @@ namespace UniExpMaster
             // Places the apply row below the condition panel.
             btn_ApplyExpCond.Top = panel_ExpCond.Top + panel_ExpCond.Height + 2 * space_lonaxis;
             label_ParticipantNum.Top = btn_ApplyExpCond.Top;
-            comboBox_ParticipantNum.Top = label_TrialNum.Top - 3;
-            label_TrialNum.Top = label_TrialNum.Top;
+            comboBox_ParticipantNum.Top = label_ParticipantNum.Top - 3;
+            label_TrialNum.Top = label_ParticipantNum.Top;
             maskedTextBox_TrialNum.Top = label_TrialNum.Top - 3;
         }
 
         private void btn_ApplyExpCond_Click(object sender, EventArgs e)
         {
             char IV_Sep = ',';
+            // Each apply sets the IVs and the participant numbers anew from the panel.
+            Experiment.IVSettings.Clear();
+            comboBox_ParticipantNum.Items.Clear();
             UniExpIVSetting thisIVSetting = new UniExpIVSetting();
             string thisIVSettingLevels = "";
             // Walks the panel's controls in the order ShowAlternativeExpConditions added them: IV
@@ -279,9 +284,10 @@ namespace UniExpMaster
             Experiment.ParticipantFile = textBox_ParticipantFile.Text;
             Experiment.ParticipantFile = textBox_ParticipantFile.Text;
             Experiment.SettingText = textBox_SettingText.Text;
-            // The "999" mask limits the value to 0–999. An empty field makes Convert.ToInt32
-            // throw.
-            Experiment.TrialNumPerCondition = Convert.ToInt32(maskedTextBox_TrialNum.Text);
+            // The "999" mask limits the value to 0–999. An empty field keeps the trial number
+            // the experiment already has.
+            if (int.TryParse(maskedTextBox_TrialNum.Text, out int TrialNum))
+                Experiment.TrialNumPerCondition = TrialNum;
 
             Experiment.GenerateExpFromSettings();
 
@@ -300,9 +306,10 @@ namespace UniExpMaster
             Experiment.ParticipantFile = textBox_ParticipantFile.Text;
             Experiment.ParticipantFile = textBox_ParticipantFile.Text;
             Experiment.SettingText = textBox_SettingText.Text;
-            // The "999" mask limits the value to 0–999. An empty field makes Convert.ToInt32
-            // throw.
-            Experiment.TrialNumPerCondition = Convert.ToInt32(maskedTextBox_TrialNum.Text);
+            // The "999" mask limits the value to 0–999. An empty field keeps the trial number
+            // the experiment already has.
+            if (int.TryParse(maskedTextBox_TrialNum.Text, out int TrialNum))
+                Experiment.TrialNumPerCondition = TrialNum;
             // With no file name yet, Save behaves as Save As.
             if (!String.IsNullOrEmpty(ExpFileName))
             {
@@ -319,17 +326,12 @@ namespace UniExpMaster
             SaveFileDialog theFileDlg = new SaveFileDialog();
             theFileDlg.Filter = "实验项目文件|*.exp.xml";
             theFileDlg.Title = "另存实验项目文件";
+            theFileDlg.RestoreDirectory = true;
             if (theFileDlg.ShowDialog() == DialogResult.OK)
             {
-                ExpFileName = theFileDlg.FileName;
                 // Paths under the working directory are stored relative to it. For example,
-                // "<cwd>\a.exp.xml" becomes ".\a.exp.xml", which only resolves while the working
-                // directory stays the same.
-                string theCurrentDirectory = Environment.CurrentDirectory;
-                if (ExpFileName.Contains(theCurrentDirectory))
-                {
-                    ExpFileName = ExpFileName.Replace(theCurrentDirectory, ".");
-                }
+                // "<cwd>\a.exp.xml" becomes ".\a.exp.xml".
+                ExpFileName = RelativeToWorkingDirectory(theFileDlg.FileName);
                 Experiment.SaveExperiment(ExpFileName);
             }
         }
@@ -434,6 +436,7 @@ namespace UniExpMaster
                 // The tree is rebuilt after the dialog closes, whatever button closed it.
                 EditActionForm EditActionForm = new EditActionForm(CurrentAction);
                 EditActionForm.ShowDialog();
+                EditActionForm.Dispose();
 
                 this.SuspendLayout();
                 Experiment.GenerateTreeView(treeview_ExpProcedure);
@@ -633,6 +636,7 @@ namespace UniExpMaster
             newAction.ID = PathID + "." +(Actions.Count + 1).ToString();
             EditActionForm EditActionForm = new EditActionForm(newAction);
             EditActionForm.ShowDialog();
+            EditActionForm.Dispose();
             // A cancelled dialog drops the new action, and the tree is left untouched.
             if (EditActionForm.IfConfirmed)
             {
@@ -700,6 +704,7 @@ namespace UniExpMaster
         {
             OpenFileDialog theFileDlg = new OpenFileDialog();
             theFileDlg.Filter = "实验平台说明文件|*.app.xml";
+            theFileDlg.RestoreDirectory = true;
             if (theFileDlg.ShowDialog() == DialogResult.OK)
             {
                 AppFileName = RelativeToWorkingDirectory(theFileDlg.FileName);
@@ -737,6 +742,7 @@ namespace UniExpMaster
         {
             OpenFileDialog theFileDlg = new OpenFileDialog();
             theFileDlg.Filter = "参试者安排文件|*.sub.txt";
+            theFileDlg.RestoreDirectory = true;
             if (theFileDlg.ShowDialog() == DialogResult.OK)
             {
                 ParFileName = RelativeToWorkingDirectory(theFileDlg.FileName);
@@ -761,6 +767,7 @@ namespace UniExpMaster
         {
             SaveFileDialog theFileDlg = new SaveFileDialog();
             theFileDlg.Filter = "参试者安排文件|*.sub.txt";
+            theFileDlg.RestoreDirectory = true;
             if (theFileDlg.ShowDialog() == DialogResult.OK)
             {
                 NewParticipantFile(theFileDlg.FileName);
@@ -787,14 +794,16 @@ namespace UniExpMaster
 
         /// <summary>
         /// Paths under the working directory are stored relative to it, and so only resolve while
-        /// the working directory stays the same.
+        /// the working directory stays the same; the file dialogs restore it when they close. A
+        /// path elsewhere, even in a folder whose name only starts with the working directory's,
+        /// stays absolute.
         /// </summary>
-        private static string RelativeToWorkingDirectory(string FileName)
+        internal static string RelativeToWorkingDirectory(string FileName)
         {
             string theCurrentDirectory = Environment.CurrentDirectory;
-            if (FileName.Contains(theCurrentDirectory))
+            if (FileName.StartsWith(theCurrentDirectory + Path.DirectorySeparatorChar, StringComparison.Ordinal))
             {
-                FileName = FileName.Replace(theCurrentDirectory, ".");
+                FileName = "." + FileName.Substring(theCurrentDirectory.Length);
             }
             return FileName;
         }

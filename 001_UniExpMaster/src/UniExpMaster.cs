@@ -60,6 +60,12 @@ namespace UniExpMaster
                     MessageBox.Show(ae.Message, "Error",
                         MessageBoxButtons.OK, MessageBoxIcon.Error);
                 }
+                // A missing UniExpDataTransceiver.exe is reported the same way.
+                catch (System.ComponentModel.Win32Exception we)
+                {
+                    MessageBox.Show(we.Message, "Error",
+                        MessageBoxButtons.OK, MessageBoxIcon.Error);
+                }
             }
         }
 
@@ -86,17 +92,13 @@ namespace UniExpMaster
             // The filter matches the double extension, so plain .xml files are hidden.
             sfd.Filter = "实验项目文件|*.exp.xml";
             sfd.Title = "新建实验项目文件";
+            sfd.RestoreDirectory = true;
             if (sfd.ShowDialog() == DialogResult.OK)
             {
-                this.ExpFileName = sfd.FileName;
-                string curDir = System.Environment.CurrentDirectory;
                 // Paths under the working folder are made relative, so C:\Lab\data\a.exp.xml with
                 // working folder C:\Lab becomes .\data\a.exp.xml. The match is case-sensitive, so
                 // a different letter case keeps the absolute path.
-                if (this.ExpFileName.Contains(curDir))
-                {
-                    this.ExpFileName = this.ExpFileName.Replace(curDir, ".");
-                }
+                this.ExpFileName = ExpDesignForm.RelativeToWorkingDirectory(sfd.FileName);
                 // The design form is not kept, so several design windows can be open at once.
                 ExpDesignForm edf = new ExpDesignForm();
                 edf.ExpFileName = this.ExpFileName;
@@ -110,14 +112,10 @@ namespace UniExpMaster
             OpenFileDialog ofd = new OpenFileDialog();
             ofd.Filter = "实验项目文件|*.exp.xml";
             ofd.Title = "编辑实验项目文件";
+            ofd.RestoreDirectory = true;
             if (ofd.ShowDialog() == DialogResult.OK)
             {
-                this.ExpFileName = ofd.FileName;
-                string curDir = System.Environment.CurrentDirectory;
-                if (this.ExpFileName.Contains(curDir))
-                {
-                    this.ExpFileName = this.ExpFileName.Replace(curDir, ".");
-                }
+                this.ExpFileName = ExpDesignForm.RelativeToWorkingDirectory(ofd.FileName);
 
                 ExpDesignForm edf = new ExpDesignForm();
                 edf.ExpFileName = this.ExpFileName;
@@ -131,14 +129,10 @@ namespace UniExpMaster
             OpenFileDialog ofd = new OpenFileDialog();
             ofd.Filter = "实验项目文件|*.exp.xml";
             ofd.Title = "运行实验项目文件";
+            ofd.RestoreDirectory = true;
             if (ofd.ShowDialog() == DialogResult.OK)
             {
-                this.ExpFileName = ofd.FileName;
-                string curDir = System.Environment.CurrentDirectory;
-                if (this.ExpFileName.Contains(curDir))
-                {
-                    this.ExpFileName = this.ExpFileName.Replace(curDir, ".");
-                }
+                this.ExpFileName = ExpDesignForm.RelativeToWorkingDirectory(ofd.FileName);
 
                 // Only the latest chart form is kept in pcf, and each run replaces the reference.
                 this.pcf = new UniExpProcess.ProcessChartForm();

@@ -176,7 +176,7 @@ namespace UniExpMaster
                     /// </summary>
                     private void DisplayActionContent()
                     {
-                        Dictionary<string, string> tmpDic = new Dictionary<string, string>();
+                        Dictionary<string, string> CommandPairs = new Dictionary<string, string>();
                         
                         textBox_ActionName.Text = CurrentAction.Name;
                         textBox_ActionID.Text = CurrentAction.ID;
@@ -196,51 +196,51 @@ namespace UniExpMaster
 
                         // The keys looked up below are the same keys SaveActionContent writes into
                         // Command, after the type and its '#'.
-                        MyTools.GetPairs(tmpDic, CurrentAction.Command.Substring(CurrentAction.Command.IndexOf('#') + 1));
+                        MyTools.GetPairs(CommandPairs, CurrentAction.Command.Substring(CurrentAction.Command.IndexOf('#') + 1));
 
-                        if(tmpDic.ContainsKey("Source"))
-                        { textBox_Source.Text = tmpDic["Source"]; }
+                        if(CommandPairs.ContainsKey("Source"))
+                        { textBox_Source.Text = CommandPairs["Source"]; }
 
                         // Loop and Flash are ticked only for the exact value "Yes", which is also
                         // the only value SaveActionContent writes. A missing key clears them.
-                        if(tmpDic.ContainsKey("Loop") && tmpDic["Loop"] == "Yes")
+                        if(CommandPairs.ContainsKey("Loop") && CommandPairs["Loop"] == "Yes")
                         { checkBox_IfLoop.Checked = true; }
                         else
                         { checkBox_IfLoop.Checked = false; }
 
-                        if(tmpDic.ContainsKey("Flash") && tmpDic["Flash"] == "Yes")
+                        if(CommandPairs.ContainsKey("Flash") && CommandPairs["Flash"] == "Yes")
                         { checkBox_IfFlash.Checked = true; }
                         else
                         { checkBox_IfFlash.Checked = false; }
 
                         string Duration = "";
-                        if(tmpDic.ContainsKey("Duration"))
-                        {Duration = tmpDic["Duration"];}
+                        if(CommandPairs.ContainsKey("Duration"))
+                        {Duration = CommandPairs["Duration"];}
 
                         // This runs after the Duration check, so TimeAmount wins when a command
                         // holds both keys.
-                        if(tmpDic.ContainsKey("TimeAmount"))
-                        {Duration = tmpDic["TimeAmount"];}
+                        if(CommandPairs.ContainsKey("TimeAmount"))
+                        {Duration = CommandPairs["TimeAmount"];}
                         // The mask "99999.999" has its point at the sixth place, so the whole part
                         // is padded with spaces, the mask's empty places, to five.
                         maskedTextBox_Duration.Text = Duration.PadLeft(Duration.Length + 5 - (Duration + ".").IndexOf('.'));
 
-                        if(tmpDic.ContainsKey("Text"))
-                        {textBox_Text.Text = tmpDic["Text"];}
+                        if(CommandPairs.ContainsKey("Text"))
+                        {textBox_Text.Text = CommandPairs["Text"];}
 
                         // A response written inside the command shows in its box, so OK keeps it as
                         // the action's own response.
-                        if(tmpDic.ContainsKey("ResponseType") && textBox_ResponseType.Text == "")
-                        {textBox_ResponseType.Text = tmpDic["ResponseType"];}
+                        if(CommandPairs.ContainsKey("ResponseType") && textBox_ResponseType.Text == "")
+                        {textBox_ResponseType.Text = CommandPairs["ResponseType"];}
 
-                        if(tmpDic.ContainsKey("ResponseTips") && textBox_ResponseTips.Text == "")
-                        {textBox_ResponseTips.Text = tmpDic["ResponseTips"];}
+                        if(CommandPairs.ContainsKey("ResponseTips") && textBox_ResponseTips.Text == "")
+                        {textBox_ResponseTips.Text = CommandPairs["ResponseTips"];}
 
                         // The font box shows the three pairs the font button writes.
-                        if(tmpDic.ContainsKey("FontName") && tmpDic.ContainsKey("FontSize") && tmpDic.ContainsKey("FontColor"))
-                        {textBox_FontAndColor.Text = "FontName:" + tmpDic["FontName"] + ";FontSize:" + tmpDic["FontSize"] + ";FontColor:" + tmpDic["FontColor"];}
+                        if(CommandPairs.ContainsKey("FontName") && CommandPairs.ContainsKey("FontSize") && CommandPairs.ContainsKey("FontColor"))
+                        {textBox_FontAndColor.Text = "FontName:" + CommandPairs["FontName"] + ";FontSize:" + CommandPairs["FontSize"] + ";FontColor:" + CommandPairs["FontColor"];}
 
-                        if (tmpDic.ContainsKey("Position") == true)
+                        if (CommandPairs.ContainsKey("Position") == true)
                         {
                             // All positions are cleared first, so a Position value not matched
                             // below leaves none selected. If there is no Position key, the buttons
@@ -253,7 +253,7 @@ namespace UniExpMaster
                             radioButton_BottomCenter.Checked = false;
                             radioButton_ScreenCenter.Checked = false;
 
-                            switch (tmpDic["Position"])
+                            switch (CommandPairs["Position"])
                             {
                                 case "TopRight":
                                     radioButton_TopRight.Checked = true;

@@ -73,11 +73,11 @@ namespace UniExpMaster
             // empty selection leaves the text boxes untouched.
             if (txtIVList.SelectedIndices.Count > 0)
             {
-                string ss = txtIVList.Items[txtIVList.SelectedIndex].ToString();
+                string IVText = txtIVList.Items[txtIVList.SelectedIndex].ToString();
                 // The name is the text before the first ':' and the levels everything after it, so
                 // levels may contain ':' but a name must not.
-                textBox_IV_Name.Text = ss.Substring(0, ss.IndexOf(":"));
-                textBox_IV_Levels.Text = ss.Substring(ss.IndexOf(":") + 1);
+                textBox_IV_Name.Text = IVText.Substring(0, IVText.IndexOf(":"));
+                textBox_IV_Levels.Text = IVText.Substring(IVText.IndexOf(":") + 1);
             }
         }
 
@@ -142,16 +142,16 @@ namespace UniExpMaster
 
         private void btn_SaveAsApp_Click(object sender, EventArgs e)
         {
-            SaveFileDialog s = new SaveFileDialog();
-            s.Filter = "实验平台说明文件|*.app.xml";
-            s.Title = "保存实验平台说明文件";
-            s.RestoreDirectory = true;
-            if (s.ShowDialog() == DialogResult.OK)
+            SaveFileDialog sfd = new SaveFileDialog();
+            sfd.Filter = "实验平台说明文件|*.app.xml";
+            sfd.Title = "保存实验平台说明文件";
+            sfd.RestoreDirectory = true;
+            if (sfd.ShowDialog() == DialogResult.OK)
             {
                 // Paths under the working directory are stored relatively. For example, with
                 // C:\Exp as the working directory, C:\Exp\apps\a.app.xml becomes .\apps\a.app.xml,
                 // which later saves resolve against the working directory.
-                AppFileName = ExpDesignForm.RelativeToWorkingDirectory(s.FileName);
+                AppFileName = ExpDesignForm.RelativeToWorkingDirectory(sfd.FileName);
 
                 // Copied here as well, since Save As can be clicked directly.
                 CurrentApplication.Name = textBox_ApplicationName.Text;

@@ -101,17 +101,17 @@ namespace UniExpMaster
             }
             // Controls from an earlier platform or participant file are replaced, not added to.
             panel_ExpCond.Controls.Clear();
-            int longknob = 12;
+            int LeftMargin = 12;
             int x;
             int y = 5;
-            int space_lonaxis = 5;
-            int space_shortaxis = 10;
+            int VerticalSpacing = 5;
+            int HorizontalSpacing = 10;
             int row = 0;
             foreach (string IV_Name in Application.IVs.Keys)
             {
                 row += 1;
 
-                x = longknob;
+                x = LeftMargin;
 
                 Label LabelFactor = new Label();
                 LabelFactor.Width = 5;
@@ -119,9 +119,9 @@ namespace UniExpMaster
                 LabelFactor.Name = "Label-" + IV_Name;
                 LabelFactor.Text = IV_Name + ":";
                 LabelFactor.AutoSize = true;
-                LabelFactor.Location = new System.Drawing.Point(x, y + space_lonaxis);
+                LabelFactor.Location = new System.Drawing.Point(x, y + VerticalSpacing);
                 panel_ExpCond.Controls.Add(LabelFactor);
-                y += space_lonaxis + LabelFactor.Height;
+                y += VerticalSpacing + LabelFactor.Height;
 
                 string IV_Levels_Text = Application.IVs[IV_Name];
                 // Levels are stored comma-separated. For example, "A,B,C" gives three check boxes.
@@ -134,14 +134,14 @@ namespace UniExpMaster
                     cb.Text = IV_Levels[i];
                     cb.Name = "CheckBox-" + IV_Name + "-" + IV_Levels[i];
                     cb.AutoSize = true;
-                    cb.Top = y + space_lonaxis;
-                    cb.Left = x + space_shortaxis;
+                    cb.Top = y + VerticalSpacing;
+                    cb.Left = x + HorizontalSpacing;
                     panel_ExpCond.Controls.Add(cb);
                     // Levels run left to right on one row. y moves down only after the last level.
                     x = cb.Left + cb.Width;
                     if (i == IV_Levels.Length - 1)
                     {
-                        y += space_lonaxis + cb.Height;
+                        y += VerticalSpacing + cb.Height;
                     }
                 }
 
@@ -154,14 +154,14 @@ namespace UniExpMaster
                 LabelFactor2.Text = "实验设计:";
                 LabelFactor2.TextAlign = System.Drawing.ContentAlignment.MiddleLeft;
                 LabelFactor2.AutoSize = true;
-                LabelFactor2.Location = new System.Drawing.Point(longknob + space_shortaxis, y + space_lonaxis);
+                LabelFactor2.Location = new System.Drawing.Point(LeftMargin + HorizontalSpacing, y + VerticalSpacing);
                 panel_ExpCond.Controls.Add(LabelFactor2);
 
                 ComboBox ComboBoxExpDesign = new ComboBox();
                 ComboBoxExpDesign.Name = "ComboBox-" + IV_Name + "-ExpDesign";
                 // The -3 lines the combo box up with its label's text.
-                ComboBoxExpDesign.Top = y + space_lonaxis - 3;
-                ComboBoxExpDesign.Left = LabelFactor2.Left + LabelFactor2.Width + space_shortaxis;
+                ComboBoxExpDesign.Top = y + VerticalSpacing - 3;
+                ComboBoxExpDesign.Left = LabelFactor2.Left + LabelFactor2.Width + HorizontalSpacing;
                 // Index 0 means between-subjects. The apply handler compares against this exact
                 // text.
                 ComboBoxExpDesign.Items.Add("组间");
@@ -170,12 +170,12 @@ namespace UniExpMaster
                 ComboBoxExpDesign.Width = 60;
                 ComboBoxExpDesign.AutoSize = true;
                 panel_ExpCond.Controls.Add(ComboBoxExpDesign);
-                y += space_lonaxis + ComboBoxExpDesign.Height;
+                y += VerticalSpacing + ComboBoxExpDesign.Height;
 
             }
 
             // Places the apply row below the condition panel.
-            btn_ApplyExpCond.Top = panel_ExpCond.Top + panel_ExpCond.Height + 2 * space_lonaxis;
+            btn_ApplyExpCond.Top = panel_ExpCond.Top + panel_ExpCond.Height + 2 * VerticalSpacing;
             label_ParticipantNum.Top = btn_ApplyExpCond.Top;
             comboBox_ParticipantNum.Top = label_ParticipantNum.Top - 3;
             label_TrialNum.Top = label_ParticipantNum.Top;
@@ -198,13 +198,13 @@ namespace UniExpMaster
             {
                 // Control names are "Kind-IV-Level", split on '-'. The component positions hold
                 // only while IV names and level texts contain no '-'.
-                string[] theConditionNameComponents1 = panel_ExpCond.Controls[i].Name.Split('-');
-                switch (theConditionNameComponents1[0])
+                string[] NameComponents = panel_ExpCond.Controls[i].Name.Split('-');
+                switch (NameComponents[0])
                 {
                     case "Label":
                         // Only IV name labels start a new IV. The fixed design label is skipped,
                         // so that a setting is not flushed before its combo box is read.
-                        if (theConditionNameComponents1[1] != "实验设计:")
+                        if (NameComponents[1] != "实验设计:")
                         {
                             // An IV with no checked level is never added. Its fields stay on the
                             // pending setting and are overwritten by the next IV's check boxes and
@@ -222,14 +222,14 @@ namespace UniExpMaster
                         CheckBox cb = (CheckBox)panel_ExpCond.Controls[i];
                         if (cb.CheckState == CheckState.Checked)
                         {
-                            thisIVSetting.IV_Name = theConditionNameComponents1[1];
+                            thisIVSetting.IV_Name = NameComponents[1];
                             if (String.IsNullOrEmpty(thisIVSettingLevels))
                             {
-                                thisIVSettingLevels = theConditionNameComponents1[2];
+                                thisIVSettingLevels = NameComponents[2];
                             }
                             else
                             {
-                                thisIVSettingLevels += IV_Sep + theConditionNameComponents1[2];
+                                thisIVSettingLevels += IV_Sep + NameComponents[2];
                             }
                         }
                         break;
@@ -252,7 +252,6 @@ namespace UniExpMaster
                 thisIVSetting.IV_Levels = thisIVSettingLevels.Split(IV_Sep);
                 Experiment.IVSettings.Add(thisIVSetting);
             }
-            int theRange = Experiment.Settings.Count;
 
             // Each between-subjects factor with more than one level multiplies the minimum group
             // count. Within-subjects factors leave it unchanged. For example, between-subjects
@@ -550,13 +549,13 @@ namespace UniExpMaster
                     // Yes means a one-off action in the session's main list. No means the action
                     // is repeated for every condition, and a second question decides whether it
                     // runs before or after the condition's own actions.
-                    DialogResult result4 = MessageBox.Show("选择[是]添加单次动作，选择[否]将添加各实验条件都重复的动作。", "确认", MessageBoxButtons.YesNo, MessageBoxIcon.Question);
-                    if (result4 == DialogResult.Yes)
+                    DialogResult OnceOrRepeated = MessageBox.Show("选择[是]添加单次动作，选择[否]将添加各实验条件都重复的动作。", "确认", MessageBoxButtons.YesNo, MessageBoxIcon.Question);
+                    if (OnceOrRepeated == DialogResult.Yes)
                     {
                         return thisSession.Actions;
                     }
-                    DialogResult result5 = MessageBox.Show("选择[是]表示添加的动作在实验条件中定义的动作之前执行，选择[否]表示在之后执行。", "确认", MessageBoxButtons.YesNo, MessageBoxIcon.Question);
-                    if (result5 == DialogResult.Yes)
+                    DialogResult BeforeOrAfter = MessageBox.Show("选择[是]表示添加的动作在实验条件中定义的动作之前执行，选择[否]表示在之后执行。", "确认", MessageBoxButtons.YesNo, MessageBoxIcon.Question);
+                    if (BeforeOrAfter == DialogResult.Yes)
                     {
                         return thisSession.BeforeActions;
                     }

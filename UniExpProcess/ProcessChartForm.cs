@@ -90,12 +90,12 @@ namespace UniExpProcess
                 }
                 else if (ContentTxt.Contains(InterestedData))
                 {
-                    String key1 = "ActionID:";
-                    if (ContentTxt.Contains("finished") && ContentTxt.Contains(key1))
+                    String Key = "ActionID:";
+                    if (ContentTxt.Contains("finished") && ContentTxt.Contains(Key))
                     {
                         // The ID is the text between "ActionID:" and the next ";". For example,
                         // "...ActionID:12;..." marks action "12" finished.
-                        string ID = ContentTxt.Substring(ContentTxt.IndexOf(key1) + key1.Length);
+                        string ID = ContentTxt.Substring(ContentTxt.IndexOf(Key) + Key.Length);
                         ID = ID.Substring(0, ID.IndexOf(";"));
                         proc.SetActionFinished(ID);
                     }
@@ -103,25 +103,25 @@ namespace UniExpProcess
                     // This check must come before the "WriteLog#" test below, because
                     // "ShowStatusAndWriteLog#" itself ends in "WriteLog#". Checked later, a
                     // combined message would match the shorter key and lose its status line.
-                    key1 = "ShowStatusAndWriteLog#";
-                    if (ContentTxt.Contains(key1))
+                    Key = "ShowStatusAndWriteLog#";
+                    if (ContentTxt.Contains(Key))
                     {
-                        ShowStatus(ContentTxt.Substring(ContentTxt.IndexOf(key1) + key1.Length));
-                        WriteLog(ContentTxt.Substring(ContentTxt.IndexOf(key1) + key1.Length));
+                        ShowStatus(ContentTxt.Substring(ContentTxt.IndexOf(Key) + Key.Length));
+                        WriteLog(ContentTxt.Substring(ContentTxt.IndexOf(Key) + Key.Length));
                     }
                     else
                     {
-                        key1 = "ShowStatus#";
-                        if (ContentTxt.Contains(key1))
+                        Key = "ShowStatus#";
+                        if (ContentTxt.Contains(Key))
                         {
-                            ShowStatus(ContentTxt.Substring(ContentTxt.IndexOf(key1) + key1.Length));
+                            ShowStatus(ContentTxt.Substring(ContentTxt.IndexOf(Key) + Key.Length));
                         }
                         else
                         {
-                            key1 = "WriteLog#";
-                            if (ContentTxt.Contains(key1))
+                            Key = "WriteLog#";
+                            if (ContentTxt.Contains(Key))
                             {
-                                WriteLog(ContentTxt.Substring(ContentTxt.IndexOf(key1) + key1.Length));
+                                WriteLog(ContentTxt.Substring(ContentTxt.IndexOf(Key) + Key.Length));
                             }
                         }
                     }
@@ -577,20 +577,20 @@ namespace UniExpProcess
             char _ = '_';
             if (treeview_ExpProcedure.Nodes.Count > 0)
             {
-                string txt1 = "Session" + _ + proc.CurrentSession.ID.ToString() + _ + proc.CurrentSession.Name;
-                TreeNode findNode = RefreshTreeNode(treeview_ExpProcedure.Nodes[0], txt1);
+                string SessionNodeName = "Session" + _ + proc.CurrentSession.ID.ToString() + _ + proc.CurrentSession.Name;
+                TreeNode findNode = RefreshTreeNode(treeview_ExpProcedure.Nodes[0], SessionNodeName);
 
                 if (findNode != null)
                 {
                     if (proc.CurrentCondition != null)
                     {
-                        string txt2 = "Condition" + _ + proc.CurrentCondition.ID.ToString() + _ + proc.CurrentCondition.Name + _ + "Trials:" + proc.CurrentCondition.TrialNum.ToString();
-                        findNode = RefreshTreeNode(findNode, txt2);
+                        string ConditionNodeName = "Condition" + _ + proc.CurrentCondition.ID.ToString() + _ + proc.CurrentCondition.Name + _ + "Trials:" + proc.CurrentCondition.TrialNum.ToString();
+                        findNode = RefreshTreeNode(findNode, ConditionNodeName);
 
                         if (findNode != null)
                         {
-                            string txt3 = "Trial" + _ + proc.CurrentCondition.ID.ToString() + _ + proc.CurrentTrial.ToString();
-                            findNode = RefreshTreeNode(findNode, txt3);
+                            string TrialNodeName = "Trial" + _ + proc.CurrentCondition.ID.ToString() + _ + proc.CurrentTrial.ToString();
+                            findNode = RefreshTreeNode(findNode, TrialNodeName);
 
                             if (findNode != null)
                             {

@@ -40,7 +40,7 @@ namespace UniExpProcess
             // has no matching line.
             IVs.Clear();
             int Line = 0;
-            string LineText, LKToken;
+            string LineText, TargetText;
             try
             {
                 using (StreamReader sr = new StreamReader(AppFileName, System.Text.Encoding.UTF8))
@@ -90,10 +90,10 @@ namespace UniExpProcess
 
                         // Each recognised element ends with continue, so a line is read as at most
                         // one of Application, Description or IndependentVariable.
-                        LKToken = "<Application Name=\"";
-                        if (LineText.Contains(LKToken))
+                        TargetText = "<Application Name=\"";
+                        if (LineText.Contains(TargetText))
                         {
-                            Name = LineText.Substring(LineText.IndexOf(LKToken) + LKToken.Length);
+                            Name = LineText.Substring(LineText.IndexOf(TargetText) + TargetText.Length);
                             // IndexOf > 0 requires at least one character before the closing
                             // quote. An empty or unterminated name becomes "".
                             if (Name.IndexOf("\"") > 0)
@@ -104,10 +104,10 @@ namespace UniExpProcess
                             continue;
                         }
 
-                        LKToken = "<Description>";
-                        if (LineText.Contains(LKToken))
+                        TargetText = "<Description>";
+                        if (LineText.Contains(TargetText))
                         {
-                            Description = LineText.Substring(LineText.IndexOf(LKToken) + LKToken.Length);
+                            Description = LineText.Substring(LineText.IndexOf(TargetText) + TargetText.Length);
                             // The description must close on the same line. Otherwise, or if it is
                             // empty, it becomes "".
                             if (Description.IndexOf("</") > 0)
@@ -118,25 +118,25 @@ namespace UniExpProcess
                             continue;
                         }
 
-                        LKToken = "<IndependentVariable ";
-                        if (LineText.Contains(LKToken))
+                        TargetText = "<IndependentVariable ";
+                        if (LineText.Contains(TargetText))
                         {
                             string IVName = "";
                             string IVLevels = "";
-                            LKToken = "Name=\"";
-                            if (LineText.Contains(LKToken))
+                            TargetText = "Name=\"";
+                            if (LineText.Contains(TargetText))
                             {
-                                IVName = LineText.Substring(LineText.IndexOf(LKToken) + LKToken.Length);
+                                IVName = LineText.Substring(LineText.IndexOf(TargetText) + TargetText.Length);
                                 // Unlike Name, an unterminated quote here keeps the rest of the
                                 // line as the value.
                                 if (IVName.IndexOf("\"") > 0)
                                     IVName = IVName.Substring(0, IVName.IndexOf("\""));
                                 IVName = IVName.Trim();
                             }
-                            LKToken = "Levels=\"";
-                            if (LineText.Contains(LKToken))
+                            TargetText = "Levels=\"";
+                            if (LineText.Contains(TargetText))
                             {
-                                IVLevels = LineText.Substring(LineText.IndexOf(LKToken) + LKToken.Length);
+                                IVLevels = LineText.Substring(LineText.IndexOf(TargetText) + TargetText.Length);
                                 if (IVLevels.IndexOf("\"") > 0)
                                     IVLevels = IVLevels.Substring(0, IVLevels.IndexOf("\""));
                                 IVLevels = IVLevels.Trim();

@@ -1621,15 +1621,15 @@ namespace UniExpProcess
                         addSemicon = false;
                         tempstr = "\t\t<Settings>";
 
-                        foreach (String stempkey in session.Settings.Keys)
+                        foreach (String SettingKey in session.Settings.Keys)
                         {
                             if (!addSemicon) // no ';'
                             {
-                                tempstr += stempkey + ":" + session.Settings[stempkey];
+                                tempstr += SettingKey + ":" + session.Settings[SettingKey];
                                 addSemicon = true;
                             }
                             else
-                                tempstr += ";" + stempkey + ":" + session.Settings[stempkey];
+                                tempstr += ";" + SettingKey + ":" + session.Settings[SettingKey];
                         }
 
                         strWriter.WriteLine(tempstr + "</Settings>");
@@ -1745,43 +1745,43 @@ namespace UniExpProcess
                     //Condition:
                     for (int i = 0; i < session.Conditions.Count; i++)
                     {
-                        UniExpCondition temp = session.Conditions[i];
+                        UniExpCondition condition = session.Conditions[i];
                         // TrialNum is always written on the opening tag, so a reload restores it
                         // even when it is 0.
-                        if (temp.Mark >= 0)
-                            strWriter.WriteLine("\t\t<ExperimentCondition ID=\"" + temp.ID + "\" Mark=\"" + temp.Mark.ToString()
-                                + "\" TrialNum=\"" + temp.TrialNum.ToString() + "\" Name=\"" + temp.Name + "\">");
+                        if (condition.Mark >= 0)
+                            strWriter.WriteLine("\t\t<ExperimentCondition ID=\"" + condition.ID + "\" Mark=\"" + condition.Mark.ToString()
+                                + "\" TrialNum=\"" + condition.TrialNum.ToString() + "\" Name=\"" + condition.Name + "\">");
                         else
-                            strWriter.WriteLine("\t\t<ExperimentCondition ID=\"" + temp.ID + "\" TrialNum=\"" + temp.TrialNum.ToString() + "\" Name=\"" + temp.Name + "\">");
+                            strWriter.WriteLine("\t\t<ExperimentCondition ID=\"" + condition.ID + "\" TrialNum=\"" + condition.TrialNum.ToString() + "\" Name=\"" + condition.Name + "\">");
 
-                        if (!string.IsNullOrEmpty(temp.Description))
-                            strWriter.WriteLine("\t\t\t<Description>" + temp.Description + "</Description>");
+                        if (!string.IsNullOrEmpty(condition.Description))
+                            strWriter.WriteLine("\t\t\t<Description>" + condition.Description + "</Description>");
                         // A time limit of 0 is treated as unset and omitted, as for sessions.
-                        if (temp.TimeLimitPerTrial != 0)
-                            strWriter.WriteLine("\t\t\t<TimeLimitPerTrial>" + temp.TimeLimitPerTrial.ToString() + "</TimeLimitPerTrial>");
+                        if (condition.TimeLimitPerTrial != 0)
+                            strWriter.WriteLine("\t\t\t<TimeLimitPerTrial>" + condition.TimeLimitPerTrial.ToString() + "</TimeLimitPerTrial>");
 
-                        if (temp.Settings.Count != 0)
+                        if (condition.Settings.Count != 0)
                         {
                             addSemicon = false;
                             tempstr = "\t\t\t<Settings>";
 
-                            foreach (String stempkey in temp.Settings.Keys)
+                            foreach (String SettingKey in condition.Settings.Keys)
                             {
                                 if (!addSemicon) // no ';'
                                 {
-                                    tempstr += stempkey + ":" + temp.Settings[stempkey];
+                                    tempstr += SettingKey + ":" + condition.Settings[SettingKey];
                                     addSemicon = true;
                                 }
                                 else
-                                    tempstr += ";" + stempkey + ":" + temp.Settings[stempkey];
+                                    tempstr += ";" + SettingKey + ":" + condition.Settings[SettingKey];
                             }
 
                             strWriter.WriteLine(tempstr + "</Settings>");
                         }
 
-                        for (int j2 = 0; j2 < temp.Actions.Count; j2++)
+                        for (int k = 0; k < condition.Actions.Count; k++)
                         {
-                            UniExpAction action = temp.Actions[j2];
+                            UniExpAction action = condition.Actions[k];
                             if (action.Mark >= 0)
                                 strWriter.WriteLine("\t\t<Action ID=\"" + action.ID + "\" Name=\"" + action.Name + "\" Mark=\"" + action.Mark.ToString()
                                     + "\" Command=\"" + action.Command + "\">");
@@ -2361,7 +2361,7 @@ namespace UniExpProcess
         public void GenerateTreeView(TreeView TargetTreeView)
         {
             String ObjectKey;
-            char keyFen = '_';
+            char Sep = '_';
 
             TargetTreeView.Nodes.Clear();
             TreeNode rootnode = TargetTreeView.Nodes.Add(this.Name);
@@ -2374,7 +2374,7 @@ namespace UniExpProcess
                 // Node text and Name are both "Type_ID_Name", joined with '_'. Example: session ID
                 // "2", name "Train" gives "Session_2_Train". Setting Name lets nodes be found by
                 // key. An ID or name that itself contains '_' makes the key ambiguous to split.
-                ObjectKey = "Session" + keyFen + session.ID + keyFen + session.Name;
+                ObjectKey = "Session" + Sep + session.ID + Sep + session.Name;
                 TreeNode sessionnode = rootnode.Nodes.Add(ObjectKey);
                 sessionnode.Name = ObjectKey;
 
@@ -2382,7 +2382,7 @@ namespace UniExpProcess
                 {
                     UniExpAction action = session.Actions[j];
 
-                    ObjectKey = "Action" + keyFen + action.ID + keyFen + action.Name;
+                    ObjectKey = "Action" + Sep + action.ID + Sep + action.Name;
                     TreeNode actionnode = sessionnode.Nodes.Add(ObjectKey);
                     actionnode.Name = ObjectKey;
                 }
@@ -2390,7 +2390,7 @@ namespace UniExpProcess
                 {
                     UniExpAction action = session.BeforeActions[j];
 
-                    ObjectKey = "BeforeAction" + keyFen + action.ID + keyFen + action.Name;
+                    ObjectKey = "BeforeAction" + Sep + action.ID + Sep + action.Name;
                     TreeNode actionnode = sessionnode.Nodes.Add(ObjectKey);
                     actionnode.Name = ObjectKey;
                 }
@@ -2398,7 +2398,7 @@ namespace UniExpProcess
                 {
                     UniExpAction action = session.AfterActions[j];
 
-                    ObjectKey = "AfterAction" + keyFen + action.ID + keyFen + action.Name;
+                    ObjectKey = "AfterAction" + Sep + action.ID + Sep + action.Name;
                     TreeNode actionnode = sessionnode.Nodes.Add(ObjectKey);
                     actionnode.Name = ObjectKey;
                 }
@@ -2410,7 +2410,7 @@ namespace UniExpProcess
 
                     // Condition keys also carry the trial count. Example: ID "3", name "A:x", 4
                     // trials gives "Condition_3_A:x_Trials:4".
-                    ObjectKey = "Condition" + keyFen + ec.ID + keyFen + ec.Name + keyFen
+                    ObjectKey = "Condition" + Sep + ec.ID + Sep + ec.Name + Sep
                         + "Trials:" + ec.TrialNum.ToString();
                     TreeNode ecnode = sessionnode.Nodes.Add(ObjectKey);
                     ecnode.Name = ObjectKey;
@@ -2419,7 +2419,7 @@ namespace UniExpProcess
                     {
                         UniExpAction action = ec.Actions[k];
 
-                        ObjectKey = "Action" + keyFen + action.ID + keyFen + action.Name;
+                        ObjectKey = "Action" + Sep + action.ID + Sep + action.Name;
                         TreeNode actionnode = ecnode.Nodes.Add(ObjectKey);
                         actionnode.Name = ObjectKey;
                     }
@@ -2436,7 +2436,7 @@ namespace UniExpProcess
         public void GenerateTreeViewWithTrials(TreeView TargetTreeView)
         {
             String ObjectKey;
-            char keyFen = '_';
+            char Sep = '_';
 
             TargetTreeView.Nodes.Clear();
             TreeNode rootnode = TargetTreeView.Nodes.Add(this.Name);
@@ -2446,7 +2446,7 @@ namespace UniExpProcess
             {
                 UniExpSession session = this.Sessions[i];
 
-                ObjectKey = "Session" + keyFen + session.ID + keyFen + session.Name;
+                ObjectKey = "Session" + Sep + session.ID + Sep + session.Name;
                 TreeNode sessionnode = rootnode.Nodes.Add(ObjectKey);
                 sessionnode.Name = ObjectKey;
 
@@ -2454,7 +2454,7 @@ namespace UniExpProcess
                 {
                     UniExpAction action = session.Actions[j];
 
-                    ObjectKey = "Action" + keyFen + action.ID + keyFen + action.Name;
+                    ObjectKey = "Action" + Sep + action.ID + Sep + action.Name;
                     TreeNode actionnode = sessionnode.Nodes.Add(ObjectKey);
                     actionnode.Name = ObjectKey;
                 }
@@ -2464,7 +2464,7 @@ namespace UniExpProcess
                 {
                     UniExpCondition ec = session.Conditions[j];
 
-                    ObjectKey = "Condition" + keyFen + ec.ID + keyFen + ec.Name + keyFen
+                    ObjectKey = "Condition" + Sep + ec.ID + Sep + ec.Name + Sep
                         + "Trials:" + ec.TrialNum.ToString();
                     TreeNode ecnode = sessionnode.Nodes.Add(ObjectKey);
                     ecnode.Name = ObjectKey;
@@ -2474,14 +2474,14 @@ namespace UniExpProcess
                     {
                         // Trial keys are "Trial_conditionID_n", with n counting from 1. Unlike the
                         // other nodes, trial nodes get no Name.
-                        ObjectKey = "Trial" + keyFen + ec.ID + keyFen + (k + 1).ToString();
+                        ObjectKey = "Trial" + Sep + ec.ID + Sep + (k + 1).ToString();
                         TreeNode trialnode = ecnode.Nodes.Add(ObjectKey);
 
                         for (int z = 0; z < session.BeforeActions.Count; z++)
                         {
                             UniExpAction action = session.BeforeActions[z];
 
-                            ObjectKey = "BeforeAction" + keyFen + action.ID + keyFen + action.Name;
+                            ObjectKey = "BeforeAction" + Sep + action.ID + Sep + action.Name;
                             TreeNode actionnode = trialnode.Nodes.Add(ObjectKey);
                             actionnode.Name = ObjectKey;
                         }
@@ -2490,7 +2490,7 @@ namespace UniExpProcess
                         {
                             UniExpAction action = ec.Actions[z];
 
-                            ObjectKey = "Action" + keyFen + action.ID + keyFen + action.Name;
+                            ObjectKey = "Action" + Sep + action.ID + Sep + action.Name;
                             TreeNode actionnode = trialnode.Nodes.Add(ObjectKey);
                             actionnode.Name = ObjectKey;
                         }
@@ -2498,7 +2498,7 @@ namespace UniExpProcess
                         {
                             UniExpAction action = session.AfterActions[z];
 
-                            ObjectKey = "AfterAction" + keyFen + action.ID + keyFen + action.Name;
+                            ObjectKey = "AfterAction" + Sep + action.ID + Sep + action.Name;
                             TreeNode actionnode = trialnode.Nodes.Add(ObjectKey);
                             actionnode.Name = ObjectKey;
                         }
@@ -2519,7 +2519,7 @@ namespace UniExpProcess
 
             UniExpSession session;
             UniExpAction action;
-            const char keyFen = '.';
+            const char Sep = '.';
 
             // Choosing No returns before anything is changed.
             DialogResult dResult = MessageBox.Show("重新生成实验流程将清空已有流程，请确认是否继续。",
@@ -2567,7 +2567,7 @@ namespace UniExpProcess
             action = new UniExpAction();
             // Action IDs are "session.action", joined with '.'. Example: the first action of
             // session 1 is "1.1".
-            action.ID = sessionOrder.ToString() + keyFen + actionOrder.ToString();
+            action.ID = sessionOrder.ToString() + Sep + actionOrder.ToString();
             action.Name = "实验介绍";
             action.Description = "介绍实验的基本内容和步骤，理解实验过程可能存在的风险以及本实验关于参与自愿性、隐私及知识产权的约定。如确定参与实验，请签署知情同意书。";
             action.Command = "PlayVideo#Source:ExpIntrod.mp4;Loop:Yes";
@@ -2591,7 +2591,7 @@ namespace UniExpProcess
             action = new UniExpAction();
             // The second session's only action uses a literal "1", giving "2.1", independent of
             // actionOrder.
-            action.ID = sessionOrder.ToString() + keyFen + "1";
+            action.ID = sessionOrder.ToString() + Sep + "1";
             action.Name = "实验培训";
             action.Description = "详细介绍实验实验平台、操作要点和任务内容及要求，根据主试的要求完成正式实验前的练习。";
             action.Command = "PlayVideo#Source:Training.mp4;Loop:Yes";
@@ -2623,7 +2623,7 @@ namespace UniExpProcess
             action = new UniExpAction();
             // actionOrder is still 1 here, so the two actions of session 4 get IDs "4.1" and
             // "4.2".
-            action.ID = sessionOrder.ToString() + keyFen + actionOrder.ToString();
+            action.ID = sessionOrder.ToString() + Sep + actionOrder.ToString();
             action.Name = "设置仿真器";
             action.Command = "Setup#Fault:LOCA";
             action.GetActionType();
@@ -2632,7 +2632,7 @@ namespace UniExpProcess
 
             actionOrder++;
             action = new UniExpAction();
-            action.ID = sessionOrder.ToString() + keyFen + actionOrder.ToString();
+            action.ID = sessionOrder.ToString() + Sep + actionOrder.ToString();
             action.Name = "启动各程序";
             action.Command = "Start";
             action.GetActionType();

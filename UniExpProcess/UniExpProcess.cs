@@ -616,9 +616,7 @@ namespace UniExpProcess
                             {
                                 NumF = NumF.Substring(NumF.LastIndexOf(":") + 1);
                                 float tempValue = 0;
-                                bool tempBool;
-                                tempBool = float.TryParse(NumF, out tempValue);
-                                if (tempBool)
+                                if (float.TryParse(NumF, out tempValue))
                                 {
                                     NumVar = tempValue;
                                     // Modify Content
@@ -632,9 +630,7 @@ namespace UniExpProcess
                         if (NumVar != 1 && (Value.Contains("{")) == false)
                         {
                             float tempValue = 0;
-                            bool tempBool;
-                            tempBool = float.TryParse(Value, out tempValue);
-                            if (tempBool)
+                            if (float.TryParse(Value, out tempValue))
                             {
                                 Value = (NumVar * tempValue).ToString();
                             }

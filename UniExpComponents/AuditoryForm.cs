@@ -176,9 +176,7 @@ namespace UniExpComponents
             if (InvokeRequired)
             {
                 timer_Alarm_TickDel TimerDel = new timer_Alarm_TickDel(timer_Alarm_Tick);
-                //parameter settings
-                object[] myParam = { sender, e };
-                this.Invoke(TimerDel, myParam);
+                this.Invoke(TimerDel, sender, e);
                 return;
             }
 
@@ -279,51 +277,51 @@ namespace UniExpComponents
         {
             // The working area excludes the taskbar. Any axis where the form is larger than the
             // area is placed at 0, and an unknown Position leaves Location unchanged.
-            Rectangle sa = Screen.GetWorkingArea(this);
+            Rectangle WorkingArea = Screen.GetWorkingArea(this);
 
             switch (ActionParams["Position"])
             {
                 case "TopRight":
-                    if (sa.Width < Width) { Location = new Point(0, 0); }
-                    else { Location = new Point(sa.Width - Width, 0); }
+                    if (WorkingArea.Width < Width) { Location = new Point(0, 0); }
+                    else { Location = new Point(WorkingArea.Width - Width, 0); }
                     break;
                 case "TopLeft":
                     Location = new Point(0, 0);
                     break;
                 case "TopCenter":
-                    if (sa.Width < Width) { Location = new Point(0, 0); }
-                    else { Location = new Point((sa.Width - Width) / 2, 0); }
+                    if (WorkingArea.Width < Width) { Location = new Point(0, 0); }
+                    else { Location = new Point((WorkingArea.Width - Width) / 2, 0); }
                     break;
                 case "BottomRight":
-                    if (sa.Width < Width)
+                    if (WorkingArea.Width < Width)
                     {
-                        if (sa.Height < Height) { Location = new Point(0, 0); }
-                        else { Location = new Point(0, sa.Height - Height); }
+                        if (WorkingArea.Height < Height) { Location = new Point(0, 0); }
+                        else { Location = new Point(0, WorkingArea.Height - Height); }
                     }
                     else
                     {
-                        if (sa.Height < Height)
-                        { Location = new Point(sa.Width - Width, 0); }
+                        if (WorkingArea.Height < Height)
+                        { Location = new Point(WorkingArea.Width - Width, 0); }
                         else
-                        { Location = new Point(sa.Width - Width, sa.Height - Height); }
+                        { Location = new Point(WorkingArea.Width - Width, WorkingArea.Height - Height); }
                     }
                     break;
                 case "BottomLeft":
-                    if (sa.Height < Height) { Location = new Point(0, 0); }
-                    else { Location = new Point(0, sa.Height - Height); }
+                    if (WorkingArea.Height < Height) { Location = new Point(0, 0); }
+                    else { Location = new Point(0, WorkingArea.Height - Height); }
                     break;
                 case "BottomCenter":
-                    if (sa.Width < Width)
+                    if (WorkingArea.Width < Width)
                     {
-                        if (sa.Height < Height) { Location = new Point(0, 0); }
-                        else { Location = new Point(0, sa.Height - Height); }
+                        if (WorkingArea.Height < Height) { Location = new Point(0, 0); }
+                        else { Location = new Point(0, WorkingArea.Height - Height); }
                     }
                     else
                     {
-                        if (sa.Height < Height)
-                        { Location = new Point((sa.Width - Width) / 2, 0); }
+                        if (WorkingArea.Height < Height)
+                        { Location = new Point((WorkingArea.Width - Width) / 2, 0); }
                         else
-                        { Location = new Point((sa.Width - Width) / 2, sa.Height - Height); }
+                        { Location = new Point((WorkingArea.Width - Width) / 2, WorkingArea.Height - Height); }
                     }
                     break;
             }

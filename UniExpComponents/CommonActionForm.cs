@@ -179,7 +179,7 @@ namespace UniExpComponents
                     {
                         // FontSize must be an integer string. A value like "12.5" makes
                         // Convert.ToInt32 throw.
-                        label_MsgTxt.Font = new Font(ActionParams["FontName"], (float)Convert.ToInt32(ActionParams["FontSize"]));
+                        label_MsgTxt.Font = new Font(ActionParams["FontName"], Convert.ToInt32(ActionParams["FontSize"]));
                     }
 
                     if(ActionParams.ContainsKey("FontColor"))
@@ -489,7 +489,7 @@ namespace UniExpComponents
 
                     if (ActionParams.ContainsKey("FontName") && ActionParams.ContainsKey("FontSize"))
                     {
-                        label_Description.Font = new Font(ActionParams["FontName"], (float)Convert.ToInt32(ActionParams["FontSize"]));
+                        label_Description.Font = new Font(ActionParams["FontName"], Convert.ToInt32(ActionParams["FontSize"]));
                     }
 
                     if (ActionParams.ContainsKey("FontColor"))
@@ -526,7 +526,7 @@ namespace UniExpComponents
 
                     if (ActionParams.ContainsKey("AvailableTimeFontName") && ActionParams.ContainsKey("AvailableTimeFontSize"))
                     {
-                        label_MsgTxt.Font = new Font(ActionParams["AvailableTimeFontName"], (float)Convert.ToInt32(ActionParams["AvailableTimeFontSize"]));
+                        label_MsgTxt.Font = new Font(ActionParams["AvailableTimeFontName"], Convert.ToInt32(ActionParams["AvailableTimeFontSize"]));
                     }
 
                     if (ActionParams.ContainsKey("AvailableTimeColor"))
@@ -641,11 +641,11 @@ namespace UniExpComponents
             {
                 CheckEnd(timer_Countdown.Interval);
 
-                // With 75.4 s left, TimeLeft_Fen is 1 and TimeLeft_Miao is about 15.4. SEC_MIAO
+                // With 75.4 s left, MinutesLeft is 1 and SecondsLeft is about 15.4. SEC_MIAO
                 // rounds this to "75  秒".
                 double TimeLeft = TimeLimit - ElapsedTime;
-                int TimeLeft_Fen = (int)(TimeLeft / 60);
-                double TimeLeft_Miao = TimeLeft - TimeLeft_Fen * 60;
+                int MinutesLeft = (int)(TimeLeft / 60);
+                double SecondsLeft = TimeLeft - MinutesLeft * 60;
 
                 if (TimeFormat == time_format.SEC_MIAO)
                 {
@@ -653,11 +653,11 @@ namespace UniExpComponents
                 }
                 if (TimeFormat == time_format.MIN_FEN_SEC_MIAO)
                 {
-                    label_MsgTxt.Text = TimeLeft_Fen.ToString() + "  分  " + TimeLeft_Miao.ToString() + "  秒";
+                    label_MsgTxt.Text = MinutesLeft.ToString() + "  分  " + SecondsLeft.ToString() + "  秒";
                 }
                 if (TimeFormat == time_format.MIN_POINT_SEC)
                 {
-                    label_MsgTxt.Text = TimeLeft_Fen.ToString() + ":" + TimeLeft_Miao.ToString();
+                    label_MsgTxt.Text = MinutesLeft.ToString() + ":" + SecondsLeft.ToString();
                 }
                 label_MsgTxt.Refresh();
             }
@@ -829,7 +829,7 @@ namespace UniExpComponents
             // "Button:Yes,No" this gives Yes and No.
             string ResponseTypeString = ResponseType.Substring(ResponseType.IndexOf(":") + 1);
 
-            string[] Responses = (ResponseTypeString + "").Split(new char[] { ',' });
+            string[] Responses = ResponseTypeString.Split(new char[] { ',' });
             if (Responses.Length <= 0)
             {
                 return;

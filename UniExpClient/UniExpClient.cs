@@ -154,10 +154,10 @@ namespace UniExpClient
         private void ExitBtn_Click(object sender, EventArgs e)
         {
             //Disconnect from UniExp public server, and quit
-            string ConnectMsg = "RemoveClient#Name:" + ClientName + ";InterestedData:" + InterestedData; //Message to disconnect from server
+            string DisconnectMsg = "RemoveClient#Name:" + ClientName + ";InterestedData:" + InterestedData; //Message to disconnect from server
             // The sign-off goes out before Stop, while the connection still runs. FormClosing
             // sends the same text.
-            SendMessage(ConnectMsg);
+            SendMessage(DisconnectMsg);
             netw.Stop();
 
             this.Dispose();
@@ -168,8 +168,8 @@ namespace UniExpClient
         private void UniExpClient_FormClosing(object sender, FormClosingEventArgs e)
         {
             //Disconnect from UniExp public server, and quit
-            string ConnectMsg = "RemoveClient#Name:" + ClientName + ";InterestedData:" + InterestedData; //Message to disconnect from server
-            SendMessage(ConnectMsg);
+            string DisconnectMsg = "RemoveClient#Name:" + ClientName + ";InterestedData:" + InterestedData; //Message to disconnect from server
+            SendMessage(DisconnectMsg);
             netw.Stop();
 
             this.Dispose();

@@ -48,7 +48,7 @@ namespace UniExpQuestionnaire
       /// Reading a questionnaire XML file.
       /// </summary>
       /// <param name="QuestionnaireFileName">complete file name</param>
-      /// <returns>Ture if successful, or False</returns>
+      /// <returns>True if successful, or False</returns>
       public bool ReadQuestionnaire(string QuestionnaireFileName)
       {
          int LineNo = 0;
@@ -65,7 +65,6 @@ namespace UniExpQuestionnaire
             while ((StrLine = SR.ReadLine()) != null)
             {
                LineNo++;
-               StrLine.Trim();
                if (StrLine.Length == 0)
                   continue;
                // A line whose first characters are "//" is skipped as a whole; a "//" later in the
@@ -222,7 +221,6 @@ namespace UniExpQuestionnaire
                   while ((StrLine = SR.ReadLine()) != null)
                   {
                      LineNo++;
-                     StrLine.Trim();
                      if (StrLine.Length == 0)
                         continue;
                      if (StrLine.Contains("//") && StrLine.IndexOf("//") == 0)   // comment line
@@ -510,7 +508,7 @@ namespace UniExpQuestionnaire
       /// Saving a questionnaire XML file.
       /// </summary>
       /// <param name="QuestionnaireFileName">complete file name</param>
-      /// <returns>Ture if successful, or False</returns>
+      /// <returns>True if successful, or False</returns>
       public bool SaveQuestionnaire(string QuestionnaireFileName)
       {
          int i;

@@ -308,7 +308,7 @@ namespace UniExpTools
                                 return false;
                             }
 
-                            if ((double)dGlobalVar >= dCondVar)
+                            if (dGlobalVar >= dCondVar)
                             {
                                 return false;
                             }

@@ -16,7 +16,7 @@ namespace UniExpMaster
         private TextBox textBox_Description;
         public Label label_AppName;
         public Label label2;
-        internal ListBox txtIVList;
+        internal ListBox listBox_IVs;
         internal Label Label4;
         private TextBox textBox_IV_Name;
         public Label label1;
@@ -55,11 +55,11 @@ namespace UniExpMaster
                     {
                         firstIV = IVName;
                     }
-                    txtIVList.Items.Add(IVName + ":" + CurrentApplication.IVs[IVName]);
+                    listBox_IVs.Items.Add(IVName + ":" + CurrentApplication.IVs[IVName]);
                 }
                 // Selecting item 0 raises SelectedIndexChanged, which fills the boxes before the
                 // lines below set them again.
-                txtIVList.SelectedIndex = 0;
+                listBox_IVs.SelectedIndex = 0;
                 textBox_IV_Name.Text = firstIV;
                 textBox_IV_Levels.Text = CurrentApplication.IVs[firstIV];
 
@@ -67,13 +67,13 @@ namespace UniExpMaster
 
         }
 
-        private void txtIVList_SelectedIndexChanged(object sender, EventArgs e)
+        private void listBox_IVs_SelectedIndexChanged(object sender, EventArgs e)
         {
             // This event also fires when the selection is cleared and SelectedIndex is -1, so an
             // empty selection leaves the text boxes untouched.
-            if (txtIVList.SelectedIndices.Count > 0)
+            if (listBox_IVs.SelectedIndices.Count > 0)
             {
-                string IVText = txtIVList.Items[txtIVList.SelectedIndex].ToString();
+                string IVText = listBox_IVs.Items[listBox_IVs.SelectedIndex].ToString();
                 // The name is the text before the first ':' and the levels everything after it, so
                 // levels may contain ':' but a name must not.
                 textBox_IV_Name.Text = IVText.Substring(0, IVText.IndexOf(":"));
@@ -85,17 +85,17 @@ namespace UniExpMaster
         {
             string newIV = textBox_IV_Name.Text + ":" + textBox_IV_Levels.Text;
             int i = 0;
-            for (; i < txtIVList.Items.Count; i++)
+            for (; i < listBox_IVs.Items.Count; i++)
             {
-                if (txtIVList.Items[i].ToString().StartsWith(textBox_IV_Name.Text + ":")) break;
+                if (listBox_IVs.Items[i].ToString().StartsWith(textBox_IV_Name.Text + ":")) break;
             }
-            if (i == txtIVList.Items.Count)
+            if (i == listBox_IVs.Items.Count)
             {
-                txtIVList.Items.Add(newIV);
+                listBox_IVs.Items.Add(newIV);
             }
             else
             {
-                txtIVList.Items[i] = newIV;
+                listBox_IVs.Items[i] = newIV;
             }
             // The dictionary is keyed by name only: adding an existing name gives it the new
             // levels, here as in the list.
@@ -106,13 +106,13 @@ namespace UniExpMaster
         {
             string oldIV = textBox_IV_Name.Text + ":" + textBox_IV_Levels.Text;
             int i = 0;
-            for (; i < txtIVList.Items.Count; i++)
+            for (; i < listBox_IVs.Items.Count; i++)
             {
-                if (oldIV == txtIVList.Items[i].ToString()) break;
+                if (oldIV == listBox_IVs.Items[i].ToString()) break;
             }
-            if (i < txtIVList.Items.Count)
+            if (i < listBox_IVs.Items.Count)
             {
-                txtIVList.Items.RemoveAt(i);
+                listBox_IVs.Items.RemoveAt(i);
             }
             // The entry is dropped only when both name and levels match the stored pair.
             if (CurrentApplication.IVs.ContainsKey(textBox_IV_Name.Text) &&
@@ -175,7 +175,7 @@ namespace UniExpMaster
             this.textBox_Description = new TextBox();
             this.label_AppName = new Label();
             this.label2 = new Label();
-            this.txtIVList = new ListBox();
+            this.listBox_IVs = new ListBox();
             this.Label4 = new Label();
             this.textBox_IV_Name = new TextBox();
             this.label1 = new Label();
@@ -221,16 +221,16 @@ namespace UniExpMaster
             this.label2.TabIndex = 24;
             this.label2.Text = "任务平台说明：";
             // 
-            // txtIVList
+            // listBox_IVs
             // 
-            this.txtIVList.FormattingEnabled = true;
-            this.txtIVList.ItemHeight = 15;
-            this.txtIVList.Location = new Point(16, 216);
-            this.txtIVList.Margin = new Padding(4);
-            this.txtIVList.Name = "txtIVList";
-            this.txtIVList.Size = new Size(641, 169);
-            this.txtIVList.TabIndex = 33;
-            this.txtIVList.SelectedIndexChanged += new EventHandler(this.txtIVList_SelectedIndexChanged);
+            this.listBox_IVs.FormattingEnabled = true;
+            this.listBox_IVs.ItemHeight = 15;
+            this.listBox_IVs.Location = new Point(16, 216);
+            this.listBox_IVs.Margin = new Padding(4);
+            this.listBox_IVs.Name = "listBox_IVs";
+            this.listBox_IVs.Size = new Size(641, 169);
+            this.listBox_IVs.TabIndex = 33;
+            this.listBox_IVs.SelectedIndexChanged += new EventHandler(this.listBox_IVs_SelectedIndexChanged);
             // 
             // Label4
             // 
@@ -348,7 +348,7 @@ namespace UniExpMaster
             this.Controls.Add(this.label3);
             this.Controls.Add(this.textBox_IV_Name);
             this.Controls.Add(this.label1);
-            this.Controls.Add(this.txtIVList);
+            this.Controls.Add(this.listBox_IVs);
             this.Controls.Add(this.Label4);
             this.Controls.Add(this.textBox_ApplicationName);
             this.Controls.Add(this.textBox_Description);

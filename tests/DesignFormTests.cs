@@ -200,7 +200,7 @@ namespace UniExp.Tests
                 }
                 ((Button)Editor.Controls.Find("btn_SaveApp", true)[0]).PerformClick();
 
-                Assert.Equal(new[] { "Load:Low,Mid,High" }, ((ListBox)Editor.Controls.Find("txtIVList", true)[0]).Items.Cast<string>());
+                Assert.Equal(new[] { "Load:Low,Mid,High" }, ((ListBox)Editor.Controls.Find("listBox_IVs", true)[0]).Items.Cast<string>());
             }
             UniExpApplication Saved = new UniExpApplication();
             Assert.True(Saved.ReadApplication(FileName));

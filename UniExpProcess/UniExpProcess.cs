@@ -267,9 +267,7 @@ namespace UniExpProcess
                             CurrentSession.TrialElapsedTime = 0;
 
                             // Record the start time of the condition
-                            DateTime StartTime = new DateTime();
-                            StartTime = DateTime.Now;
-                            CurrentCondition.StartTimes.Add(StartTime);
+                            CurrentCondition.StartTimes.Add(DateTime.Now);
                             
                             SectionToPerform = 2;
                             if (CurrentSession.BeforeActions.Count != 0)
@@ -289,9 +287,7 @@ namespace UniExpProcess
                                 if (CurrentCondition.Actions.Count == 0 && CurrentSession.AfterActions.Count == 0)
                                 {
                                     //// Update the time of the end of the condition - No Actions within Condition ////
-                                    DateTime EndTime = new DateTime();
-                                    EndTime = DateTime.Now;
-                                    CurrentCondition.EndTimes.Add(EndTime);
+                                    CurrentCondition.EndTimes.Add(DateTime.Now);
                                 }
                                 
                                 // Returns 1 after sending. Resuming depends on SetActionFinished,
@@ -326,9 +322,7 @@ namespace UniExpProcess
                                 if (CurrentSession.AfterActions.Count == 0)
                                 {
                                     //// Update the time of the end of the condition - No Post-Condition Actions ////
-                                    DateTime EndTime = new DateTime();
-                                    EndTime = DateTime.Now;
-                                    CurrentCondition.EndTimes.Add(EndTime);
+                                    CurrentCondition.EndTimes.Add(DateTime.Now);
                                 }
                                 
                                 return OutputInt;
@@ -355,11 +349,9 @@ namespace UniExpProcess
                                 int OutputInt = ProcessActions(CurrentSession.AfterActions, "AfterAction");
                                 
                                 //// Update the time of the end of the condition - Post-Condition Actions Exist ////
-                                DateTime EndTime = new DateTime();
                                 // Every trial adds one end time: the last step that sends
                                 // actions takes it, or the after step when none sends any.
-                                EndTime = DateTime.Now;
-                                CurrentCondition.EndTimes.Add(EndTime);
+                                CurrentCondition.EndTimes.Add(DateTime.Now);
 
                                 return OutputInt;
                             }
